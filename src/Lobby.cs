@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections.Generic;
-using AppsFlyerAssets;
 using Unibill;
 using Assets.Resources.IAP;
 using Assets.Scripts;

@@ -152,7 +152,7 @@ public class SwitchSetHandleButton : TouchedObjects
 
 		// In any machine state other than these two, the gesture only records the direction for
 		// the next PlayForMachine.
-		if (TouchedObjects.machineScript.currMachineStates == Machine.MachineStates.PANGOLIN_INIT) {
+		if (TouchedObjects.machineScript.currMachineStates == Machine.MachineStates.FIRST_CHOOSING) {
 			TouchedObjects.machineScript.UserChangeTheSetFirstTime();
 		}else if (TouchedObjects.machineScript.currMachineStates == Machine.MachineStates.NORMAL_CHOOSING) {
 			TouchedObjects.machineScript.UserChangeTheSetNormalMode();		
@@ -166,7 +166,7 @@ public class SwitchSetHandleButton : TouchedObjects
 		isChosenAnim = true;
 		isAnimatingRight = true;
 
-		if (TouchedObjects.machineScript.currMachineStates == Machine.MachineStates.PANGOLIN_INIT) {
+		if (TouchedObjects.machineScript.currMachineStates == Machine.MachineStates.FIRST_CHOOSING) {
 			TouchedObjects.machineScript.UserChangeTheSetFirstTime();
 		}else if (TouchedObjects.machineScript.currMachineStates == Machine.MachineStates.NORMAL_CHOOSING) {
 			TouchedObjects.machineScript.UserChangeTheSetNormalMode();		

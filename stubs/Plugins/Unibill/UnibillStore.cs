@@ -1,0 +1,16 @@
+// Test seam of the Unibill stand-in: the store's side of billing, set only by tests (nothing in src/ or example/ calls it).
+using System.Collections.Generic;
+
+public static class UnibillStore
+{
+    // Purchases the store holds for this user; restoreTransactions delivers each of them.
+    public static readonly List<string> Held = new List<string>();
+
+    // When set, the next initiatePurchase succeeds and the store then holds the item; otherwise purchases fail.
+    public static bool AcceptNextPurchase;
+
+    public static void Hold(string itemId)
+    {
+        if (!Held.Contains(itemId)) Held.Add(itemId);
+    }
+}
