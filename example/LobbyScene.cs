@@ -39,10 +39,15 @@ public static class LobbyScene
         parentsIcon.AddComponent<SpriteRenderer>();
         parentsIcon.AddComponent<ParentalPopUpButton>();
 
+        // Two handles at the same spot: the GAF one (LobbyHolder destroys it while GameManager.moreApps is false;
+        // PromoButton reads its clip) and the PNG one that stays and opens the promo page.
         GameObject moreApps = Play.Touchable("more_apps_GAF_sort_9", holder, 6.4f, 3.7f, 1, 1);
         moreApps.tag = "MoreApps";
         Play.Clip<GAFMovieClip>(moreApps, "Once", "normal", 30);
-        moreApps.AddComponent<PNGMoreAppsHandleButton>();
+        GameObject pngHandle = Play.Touchable("PNGMoreAppsHandle", holder, 6.4f, 3.7f, 1, 1);
+        pngHandle.tag = "MoreApps";
+        pngHandle.AddComponent<SpriteRenderer>();
+        pngHandle.AddComponent<PNGMoreAppsHandleButton>();
 
         GameObject brandImage = Play.SpriteObject("PangolinBrandStatic", holder, 0, 0, -1);
 
@@ -50,7 +55,7 @@ public static class LobbyScene
         GameObject promoPage = Play.Obj("PromoPage", holder, -20, 0, 0);
         GameObject banner = Play.Touchable("BannerSeaPuzzleHolder", promoPage.transform, 0, 0.5f, 8, 4);
         banner.transform.position += new Vector3(0, 0, 1);
-        banner.AddComponent<BannerSeaPuzzleHolder>().textSpriteArr = new Sprite[8];
+        banner.AddComponent<BannerSeaPuzzleHolder>().textSpriteArr = Labels("Banner_SeaPuzzle_Text", "English German French Spanish Italian Russian Portuguese Dutch");
         Play.SpriteObject("Banner_SeaPuzzle_Text", banner.transform, 0, 1.5f, 0);
         Play.SpriteObject("Banner_SeaPuzzle_Logo", banner.transform, -3, 0, 0);
         Play.SpriteObject("Banner_SeaPuzzle_Download", banner.transform, 2, -1, 0);
@@ -85,12 +90,13 @@ public static class LobbyScene
         Play.SpriteObject("restoreMask", restore.transform, 0, 0, 0);
         GameObject restoreCollider = Play.Touchable("RestoreCollider", restore.transform, 0, 0, 1.5f, 0.8f);
         restoreCollider.AddComponent<RestoreCollider>();
-        restore.AddComponent<RestorePurchaseButton>().settingSprites = new Sprite[9];
+        restore.AddComponent<RestorePurchaseButton>().settingSprites = Labels("RestorePurchaseButton", "Dutch Russian English Spanish French Hebrew Italian Portuguese German");
         SettingsHeader settingsHeader = settings.AddComponent<SettingsHeader>();
         settingsHeader.buttonsArr = new[] { music, effects, restoreCollider };
-        settingsHeader.musicSprites = new Sprite[9];
-        settingsHeader.soundEffectsSprites = new Sprite[9];
-        settingsHeader.restoreSprites = new Sprite[9];
+        const string order = "English German French Spanish Italian Russian Portuguese Dutch Hebrew";
+        settingsHeader.musicSprites = Labels("SettingsHeader_Music", order);
+        settingsHeader.soundEffectsSprites = Labels("SettingsHeader_SoundEffects", order);
+        settingsHeader.restoreSprites = Labels("SettingsHeader_Restore", order);
 
         GameObject zoneArea = Play.Touchable("ParentsZoneCollider", zone.transform, 0, -4.6f, 13.4f, 20);
         zoneArea.transform.position += new Vector3(0, 0, 5);
@@ -106,6 +112,13 @@ public static class LobbyScene
         LobbyHolder lobbyHolder = holderObj.AddComponent<LobbyHolder>();
         lobbyHolder.blackBg = blackBg;
         lobbyHolder.pangolinBrandStaticImage = brandImage;
+    }
+
+    // Blank label sprites named per language, in the index order the script expects ("RestorePurchaseButton_German").
+    static Sprite[] Labels(string prefix, string languages)
+    {
+        return System.Array.ConvertAll(languages.Split(' '), language =>
+            Play.Named(prefix + "_" + language));
     }
 
     static GameObject SoundSwitch(string name, Transform parent, float y, bool isMusic)

@@ -8,33 +8,34 @@ public static class MachineScene
 {
     const int Touchables = 8;
 
-    // World layout (1024x768, camera zoomed in: size 3.88 at y 0.14): animals at x 3.6, objects at x -4.1,
-    // the machine between them with its back door at (-1.1, -0.2), where the items go in and the creature comes out.
+    // World layout (1024x768; camera size 3.88 at y 0.14, 3.5 at y 1.13 around a locked creature): animals at
+    // x 3.6, objects at x -4.1, the machine between them with its back door at (-1.1, -0.2), where the items go
+    // in and the creature comes out. Tapped boxes do not overlap, and the banners stay in view at both zooms.
     public static void Build()
     {
         // Kept across scenes (MachineHolder.Start); DeactivateTheMachine hides its children.
-        GameObject holderObj = Obj("MachineHolder", null, 0, 0, 0);
+        GameObject holderObj = Play.Obj("MachineHolder", null, 0, 0, 0);
         Transform holder = holderObj.transform;
 
-        GameObject cam = Obj("Machine Camera", holder, 0, -0.4f, -10);
+        GameObject cam = Play.Obj("Machine Camera", holder, 0, -0.4f, -10);
         cam.tag = "MainCamera";
         cam.AddComponent<Camera>().orthographicSize = 4.656f;
         cam.AddComponent<TouchBehavior>();
         cam.AddComponent<CameraController>();
 
-        GameObject normalTerrain = Obj("NormalTerrain", holder, 0, -2.6f, 10);
-        GameObject altTerrain = Obj("AltTerrainHolder", holder, 0, 0, 9);
+        GameObject normalTerrain = Play.Obj("NormalTerrain", holder, 0, -2.6f, 10);
+        GameObject altTerrain = Play.Obj("AltTerrainHolder", holder, 0, 0, 9);
         altTerrain.AddComponent<SpriteRenderer>();
         altTerrain.AddComponent<AltTerrainHolder>().terrainSprites = new[] {
-            Named("TerrainNight"), Named("TerrainIcecream"), Named("TerrainBlue"), Named("TerrainSpace") };
-        GameObject blackBg = Obj("BlackBg", holder, 0, 0, -5);
+            Play.Named("TerrainNight"), Play.Named("TerrainIcecream"), Play.Named("TerrainBlue"), Play.Named("TerrainSpace") };
+        GameObject blackBg = Play.Obj("BlackBg", holder, 0, 0, -5);
         blackBg.transform.localScale = new Vector3(14, 12, 1);
         blackBg.AddComponent<SpriteRenderer>().color = Color.black;
 
         // UI: MachineHolder.Awake places the home button (layer UI, tag HomeButton) one level under it.
-        GameObject canvas = Obj("MachineCanvas", holder, 0, 0, 0);
+        GameObject canvas = Play.Obj("MachineCanvas", holder, 0, 0, 0);
         canvas.AddComponent<Canvas>();
-        GameObject home = Obj("HomeButton", canvas.transform, 0, 0, 0);
+        GameObject home = Play.Obj("HomeButton", canvas.transform, 0, 0, 0);
         home.layer = 5;
         home.tag = "HomeButton";
         home.AddComponent<Image>();
@@ -49,12 +50,12 @@ public static class MachineScene
 
         // The machine's parts are made (and so started) before the machine, then put under it.
         var parts = new List<Transform>();
-        System.Func<string, float, float, float, GameObject> part = (name, x, y, z) =>
+        GameObject part(string name, float x, float y, float z)
         {
-            GameObject go = Obj(name, holder, x, y, z);
+            GameObject go = Play.Obj(name, holder, x, y, z);
             parts.Add(go.transform);
             return go;
-        };
+        }
         GameObject backDoor = part("BackDoor", -1.1f, -0.2f, 2);
         GameObject leftDoor = part("LeftDoor", -1.7f, -0.2f, 1.5f);
         GameObject rightDoor = part("RightDoor", -0.5f, -0.2f, 1.5f);
@@ -65,16 +66,16 @@ public static class MachineScene
         GameObject theLock = part("TheLock", -1.1f, -3.3f, 1);
         Clip(theLock, "normal", "blink");
 
-        GameObject mix = part("MixButton", -1.1f, -2.4f, -0.5f);
+        GameObject mix = part("MixButton", -1.1f, -2.6f, -0.5f);
         Clip(mix, "in", "blink", "light", "normal", "out");
         Touch<MixButton>(mix, 1.2f, 0.8f);
 
         GameObject gear = part("Gear", 0.8f, 3.2f, 0);
         GearButton gearButton = Touch<GearButton>(gear, 1, 1);
-        gearButton.outterGear = Obj("OuterGear", gear.transform, 0, 0, 0);
-        gearButton.gearShadowSmall = Obj("GearShadowSmall", gear.transform, -0.3f, -0.2f, 0.1f);
-        gearButton.gearShadowBig = Obj("GearShadowBig", gear.transform, 0.3f, -0.2f, 0.1f);
-        gearButton.gearParticleSystem = Obj("GearParticles", gear.transform, 0, 0, -0.1f);
+        gearButton.outterGear = Play.Obj("OuterGear", gear.transform, 0, 0, 0);
+        gearButton.gearShadowSmall = Play.Obj("GearShadowSmall", gear.transform, -0.3f, -0.2f, 0.1f);
+        gearButton.gearShadowBig = Play.Obj("GearShadowBig", gear.transform, 0.3f, -0.2f, 0.1f);
+        gearButton.gearParticleSystem = Play.Obj("GearParticles", gear.transform, 0, 0, -0.1f);
         gearButton.gearParticleSystem.AddComponent<ParticleSystem>();
         gearButton.gearParticleSystem.AddComponent<ParticleSystemRenderer>();
 
@@ -101,14 +102,14 @@ public static class MachineScene
         Touch<SwitchSetHandleButton>(handle, 1, 0.8f);
 
         // Banners start before Machine.Start hides them: their Start picks the language's clip.
-        GameObject fullVersionAd = part("FullVersionAd", 1.9f, -2.6f, -1);
+        GameObject fullVersionAd = part("FullVersionAd", 1.9f, -2, -1);
         foreach (string language in new[] { "Heb", "Eng", "Ger", "Du", "Fr", "Sp", "Pr", "Ru", "It" })
-            Clip(Obj(language + "_Ad", fullVersionAd.transform, 0, 0, 0), "normal", "click");
-        Touch<FullVersionButton>(fullVersionAd, 2.2f, 1);
-        GameObject facebookAd = part("FacebookAd", -3, -2.9f, -1);
+            Clip(Play.Obj(language + "_Ad", fullVersionAd.transform, 0, 0, 0), "normal", "click");
+        Touch<FullVersionButton>(fullVersionAd, 2.2f, 0.8f);
+        GameObject facebookAd = part("FacebookAd", -2.9f, -2, -1);
         foreach (string language in new[] { "Eng", "Heb" })
-            Clip(Obj(language + "_Ad", facebookAd.transform, 0, 0, 0), "normal", "click");
-        Touch<FacebookButton>(facebookAd, 2.2f, 1);
+            Clip(Play.Obj(language + "_Ad", facebookAd.transform, 0, 0, 0), "normal", "click");
+        Touch<FacebookButton>(facebookAd, 2.2f, 0.8f);
         // The two X buttons share a place: each shows only with its own locked creature.
         GameObject fullVersionX = part("FullVersionAdXButton", 1, 1.8f, -1);
         fullVersionX.AddComponent<SpriteRenderer>();
@@ -117,7 +118,7 @@ public static class MachineScene
         facebookX.AddComponent<SpriteRenderer>();
         Touch<FacebookXButton>(facebookX, 0.6f, 0.6f);
 
-        GameObject machineObj = Obj("Machine", holder, 0, 0, 0);
+        GameObject machineObj = Play.Obj("Machine", holder, 0, 0, 0);
         foreach (Transform t in parts)
             t.SetParent(machineObj.transform, true);
         machineObj.AddComponent<ItemSets>();
@@ -151,28 +152,20 @@ public static class MachineScene
     // name) with the active item and the "<item>Shadow", "<item>Lock" and "<item>Facebook" objects it finds.
     static void ItemSet(Transform holder, string name, float x, int layer, bool isAnimal, params string[] items)
     {
-        GameObject set = Obj(name, holder, x, 0, 0);
+        GameObject set = Play.Obj(name, holder, x, 0, 0);
         set.tag = "ScaledItemSets";
         set.layer = layer;
         for (int i = 0; i < items.Length; i++)
         {
-            GameObject slot = Obj(items[i] + "Item", set.transform, 0, 2.9f - 1.3f * i, 0);
-            GameObject item = Obj(items[i], slot.transform, 0, 0, 0);
+            GameObject slot = Play.Obj(items[i] + "Item", set.transform, 0, 3 - 1.2f * i, 0);
+            GameObject item = Play.Obj(items[i], slot.transform, 0, 0, 0);
             Clip(item, "normal", "blur");
             Touch<MachineActiveItem>(item, 1.1f, 1.1f);
-            Obj(items[i] + "Shadow", slot.transform, 0, -0.5f, 0.1f);
-            Clip(Obj(items[i] + "Lock", slot.transform, 0, 0, -0.1f), "normal", "blink");
-            Clip(Obj(items[i] + "Facebook", slot.transform, 0, 0, -0.1f), "normal", "blink");
+            Play.Obj(items[i] + "Shadow", slot.transform, 0, -0.5f, 0.1f);
+            Clip(Play.Obj(items[i] + "Lock", slot.transform, 0, 0, -0.1f), "normal", "blink");
+            Clip(Play.Obj(items[i] + "Facebook", slot.transform, 0, 0, -0.1f), "normal", "blink");
             slot.AddComponent<MachineObjects>().isAnimal = isAnimal;
         }
-    }
-
-    static GameObject Obj(string name, Transform parent, float x, float y, float z)
-    {
-        GameObject go = new GameObject(name);
-        go.transform.SetParent(parent, false);
-        go.transform.localPosition = new Vector3(x, y, z);
-        return go;
     }
 
     // A tapped object: a box on the Touchables layer, which TouchBehavior's raycast finds, and its script.
@@ -190,10 +183,5 @@ public static class MachineScene
         foreach (string s in sequences)
             clip.sequences.Add(new GAFSequence { name = s, frames = 20 });
         return clip;
-    }
-
-    static Sprite Named(string name)
-    {
-        return Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 1);
     }
 }

@@ -12,15 +12,16 @@ public static class Play
 {
     internal const int Touchables = 8;
 
-    public static void Setup(string persistentDataPath = null)
+    // firstScene: a scene opened by name once the brand screen has started the game, as a deep link opens one (e.g. "DeepLinking").
+    public static void Setup(string persistentDataPath = null, string firstScene = null)
     {
         Host.Reset();
         Host.SetScreen(1024, 768);
         Host.Language = SystemLanguage.English;
         if (persistentDataPath == null)
         {
-            string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-            persistentDataPath = local.Length > 0 ? Path.Combine(local, "ExampleGame") : Path.GetFullPath("Saves");
+            string local = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData, Environment.SpecialFolderOption.Create);
+            persistentDataPath = Path.Combine(local.Length > 0 ? local : Path.GetTempPath(), "ExampleGame");
         }
         Directory.CreateDirectory(persistentDataPath);
         Host.PersistentDataPath = persistentDataPath;
@@ -29,9 +30,15 @@ public static class Play
         Host.RegisterScene("Lobby", 1, LobbyScene.Build);
         GameManager.GetiPhoneType();
         Host.RegisterScene(GameManager.instance.GetMachineScene(), 2, MachineScene.Build);
+        Host.RegisterScene("DeepLinking", 3, DeepLinkingScene.Build);
 
         Application.LoadLevel(0);
         Host.Step();
+        if (firstScene != null)
+        {
+            Application.LoadLevel(firstScene);
+            Host.Step();
+        }
     }
 
     public static string Execute(string line)
@@ -87,6 +94,11 @@ public static class Play
         }
     }
 
+    static bool OnScreen(Vector3 screen)
+    {
+        return screen.x >= 0 && screen.x <= Screen.width && screen.y >= 0 && screen.y <= Screen.height;
+    }
+
     static string Tap(string name)
     {
         GameObject go;
@@ -94,6 +106,8 @@ public static class Play
         if (error != null)
             return error;
         Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
+        if (!OnScreen(screen))
+            return "error: '" + name + "' is off screen";
         Frames(screen, true, 3);
         Frames(screen, false, 3);
         return "";
@@ -106,6 +120,8 @@ public static class Play
         if (error != null)
             return error;
         Vector3 from = Camera.main.WorldToScreenPoint(go.transform.position);
+        if (!OnScreen(from))
+            return "error: '" + name + "' is off screen";
         Vector3 to = Camera.main.WorldToScreenPoint(new Vector3(x, y, go.transform.position.z));
         Frames(from, true, 2);
         const int steps = 20;
@@ -133,18 +149,29 @@ public static class Play
     static string Look()
     {
         StringBuilder text = new StringBuilder("scene: " + Application.loadedLevelName);
+        if (Camera.main)
+            text.Append(" (camera: " + Camera.main.name + ")");
+        text.Append("\nsessions: " + PlayerPrefs.GetInt("sessionsCounter"));
         Machine machine = UnityEngine.Object.FindObjectOfType<Machine>();
         if (machine)
             text.Append("\nmachine: " + machine.currMachineStates);
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+            if (source.isPlaying && source.clip != null)
+                text.Append("\nplaying: " + source.clip.name + (source.mute ? " (muted)" : ""));
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+            if (source.lastOneShot != null)
+                text.Append("\nlast sound: " + source.lastOneShot.name);
         foreach (Question question in UnityEngine.Object.FindObjectsOfType<Question>())
             text.Append("\nquestion: " + question.name);
         text.Append("\ntouchables:");
+        var shown = new System.Collections.Generic.HashSet<GameObject>();
         foreach (Collider2D collider in UnityEngine.Object.FindObjectsOfType<Collider2D>())
-        {
-            Vector3 p = collider.transform.position;
-            if (collider.enabled && collider.gameObject.layer == Touchables)
-                text.Append(string.Format(CultureInfo.InvariantCulture, "\n  {0} ({1:0.##}, {2:0.##})", collider.name, p.x, p.y));
-        }
+            if (collider.enabled && collider.gameObject.layer == Touchables && shown.Add(collider.gameObject))
+            {
+                Vector3 p = collider.transform.position;
+                bool seen = Camera.main && OnScreen(Camera.main.WorldToScreenPoint(p));
+                text.Append(string.Format(CultureInfo.InvariantCulture, "\n  {0} ({1:0.##}, {2:0.##}){3}", collider.name, p.x, p.y, seen ? "" : " off screen"));
+            }
         text.Append("\nbuttons:");
         foreach (Button button in UnityEngine.Object.FindObjectsOfType<Button>())
             if (button.IsActive() && button.IsInteractable())
@@ -152,7 +179,7 @@ public static class Play
         return text.ToString();
     }
 
-    // Scene building helpers: an object at a local position, a blank sprite, a touchable box, a GAF clip.
+    // Scene building helpers: an object at a local position, a sprite object, a touchable box, a blank sprite, a GAF clip.
     internal static GameObject Obj(string name, Transform parent, float x, float y, float z)
     {
         GameObject go = new GameObject(name);
@@ -174,6 +201,12 @@ public static class Play
         go.layer = Touchables;
         go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
         return go;
+    }
+
+    // A blank sprite of that name.
+    internal static Sprite Named(string name)
+    {
+        return Sprite.Create(new Texture2D(1, 1) { name = name }, new Rect(0, 0, 1, 1), new Vector2(0.5f, 0.5f), 1);
     }
 
     // Sequences as name, frame count pairs, in the order the scripts' sequence indices expect.

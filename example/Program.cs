@@ -3,9 +3,10 @@ using System;
 
 public static class Program
 {
-    public static void Main()
+    // An argument names a scene to open once the brand screen has started the game (e.g. DeepLinking).
+    public static void Main(string[] args)
     {
-        Play.Setup();
+        Play.Setup(null, args.Length > 0 ? args[0] : null);
         string line;
         while ((line = Console.ReadLine()) != null)
         {

@@ -147,6 +147,7 @@ public class IAPManager : MonoBehaviour {
         Unibiller.onBillerReady += OnBillerReady;
         Unibiller.onPurchaseCompleteEvent += OnPurchaseComplete;
         Unibiller.onPurchaseFailed += OnPurchaseFailed;
+        Unibiller.onPurchaseCancelled += OnPurchaseCancelled;
         Unibiller.onPurchaseRefunded += OnPurchaseRefunded;
         Unibiller.onTransactionsRestored += OnRestoreTransactions;
 
@@ -329,7 +330,7 @@ public class IAPManager : MonoBehaviour {
     }
 
     /// <summary>
-    /// No Unibiller event is subscribed to this handler in Init, so nothing in this class calls it.
+    /// Init subscribes this handler to Unibiller.onPurchaseCancelled.
     /// </summary>
     private void OnPurchaseCancelled(PurchasableItem obj)
     {

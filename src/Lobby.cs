@@ -42,6 +42,7 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
             GameManager.FitToScreen(item);
 
         soundMan = SoundManager.instance;
+        boxGAFArr = System.Array.ConvertAll(boxArr, box => box.GetComponent<GAFBoxLogic>());
 
         boxColliderList = new List<Collider2D>();
         // Only direct children are enumerated, because a Transform iterates its immediate

@@ -180,8 +180,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         {
             { "Id", SystemInfo.deviceUniqueIdentifier }
         });
-        // The parental check is shared by the purchase and share flows. Only the purchase flow
-        // starts the purchase here, and the share path continues elsewhere.
+        // The parental check is shared by the purchase and share flows: the purchase flow starts
+        // the purchase, and the share flow logs in and shares below.
         if (!isFacebookAd)
         {
             Debug.Log("TRYING PURCHASE");
@@ -193,6 +193,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         }
         GameManager.instance.isParentaling = true;
         SetHomeButton(false);
+        if (isFacebookAd)
+            FacebookShare.LogInAndShare(FacebookLogin, FacebookConfirmation);
     }
 
     void IParents.OnParentalFail()
@@ -1884,7 +1886,6 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         // it, so it must be set before any of them run.
         currFullVerPromoPage =
             Instantiate(Resources.Load("Prefabs/Localization/FullVerPromoPage")) as GameObject;
-        currFullVerPromoPage.transform.FindChild("CloseButton").position = new Vector2(5.6f, 3.2f);
         currFullVerPromoPage.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         currFullVerPromoPage.transform.FindChild("CloseButton").gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
         currFullVerPromoPage.transform.FindChild("TextHolder").gameObject.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
@@ -2360,9 +2361,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     
     public void onPurchaseRefunded(PurchasableItem item)
     {
-        currFullVerPromoPage.GetComponent<FullVerPromoPage>().EnableCollider();
-        currFullVerPromoPage.transform.FindChild("CloseButton").gameObject.GetComponent<FullVerPromoPageCloseButton>().EnableOwnCollider();
-        GameManager.instance.isParentaling = false;
+        // A refund gives the page back and puts back the saved state, as a cancel does.
+        onPurchaseCancelled(item);
         Debug.Log("REFUNDEDDD");
     }
         
@@ -2405,10 +2405,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     /// </summary>
     private void CheckForFacebookShare()
     {
-        // isFacebookShared is only assigned in FacebookConfirmation, from the value it stored in
-        // PlayerPrefs. This check opens the share locks only after a successful share in the
-        // current run of the object.
-        if(isFacebookShared == 1337)
+        // The share is kept in PlayerPrefs, so the share locks stay open after a restart.
+        if(PlayerPrefs.GetInt("isFacebookShared") == 1337)
         {
             itemSetsScript.DisableFacebookLock();
         }

@@ -37,7 +37,7 @@ namespace UnityThreading
             get { return shouldStop; }
         }
 
-        public bool IsAlive
+        internal bool IsAlive
         {
             get { return thread.IsAlive; }
         }

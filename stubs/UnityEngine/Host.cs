@@ -66,7 +66,7 @@ namespace UnityEngine
         {
             Time.BeginFrame();
             Input.BeginFrame();
-            Broadcast("Start", true);
+            while (Broadcast("Start", true)) { }   // objects made in a Start start in the same frame
             while (Time.fixedTime + Time.fixedDeltaTime <= Time.time)
             {
                 Time.inFixedStep = true;
@@ -81,9 +81,11 @@ namespace UnityEngine
             EndOfFrame();
         }
 
-        // Sends a frame message to every enabled, awake component of the active objects, in creation order.
-        static void Broadcast(string message, bool isStart)
+        // Sends a frame message to every enabled, awake component of the active objects, in creation order;
+        // true when some component started.
+        static bool Broadcast(string message, bool isStart)
         {
+            bool any = false;
             foreach (GameObject go in GameObject.all.ToArray())
                 foreach (Component c in go.components.ToArray())
                 {
@@ -91,11 +93,12 @@ namespace UnityEngine
                     if (isStart)
                     {
                         if (c.started) continue;
-                        c.started = true;
+                        c.started = any = true;
                     }
                     else if (!c.started) continue;
                     c.SendEngineMessage(message);
                 }
+            return any;
         }
 
         static void EndOfFrame()

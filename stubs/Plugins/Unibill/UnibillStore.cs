@@ -6,11 +6,13 @@ public static class UnibillStore
     // Purchases the store holds for this user; restoreTransactions delivers each of them.
     public static readonly List<string> Held = new List<string>();
 
-    // When set, the next initiatePurchase succeeds and the store then holds the item; otherwise purchases fail.
-    public static bool AcceptNextPurchase;
+    // The store's answer to the next initiatePurchase; it falls back to Fail after each purchase.
+    public static PurchaseAnswer NextAnswer;
 
     public static void Hold(string itemId)
     {
         if (!Held.Contains(itemId)) Held.Add(itemId);
     }
 }
+
+public enum PurchaseAnswer { Fail, Accept, Cancel, Refund }

@@ -31,15 +31,11 @@ public class PurchasableItem
 
 public static class Unibiller
 {
-    // Purchases bought or restored on this device, kept in PlayerPrefs as Unibill keeps its transaction record.
-    const string PurchasedKey = "Unibill.purchased";
-
     public static event Action<UnibillState> onBillerReady;
     public static event Action<Unibill.PurchaseEvent> onPurchaseCompleteEvent;
     public static event Action<Unibill.PurchaseFailedEvent> onPurchaseFailed;
-#pragma warning disable CS0067 // no store here, so nothing is ever refunded
+    public static event Action<PurchasableItem> onPurchaseCancelled;
     public static event Action<PurchasableItem> onPurchaseRefunded;
-#pragma warning restore CS0067
     public static event Action<bool> onTransactionsRestored;
 
     public static void Initialise(List<PurchasableItem> runtimeItems = null)
@@ -50,12 +46,15 @@ public static class Unibiller
     public static void initiatePurchase(string itemId, string developerPayload = "")
     {
         var item = new PurchasableItem(itemId);
-        if (UnibillStore.AcceptNextPurchase)
+        PurchaseAnswer answer = UnibillStore.NextAnswer;
+        UnibillStore.NextAnswer = PurchaseAnswer.Fail;
+        if (answer == PurchaseAnswer.Accept)
         {
-            UnibillStore.AcceptNextPurchase = false;
             UnibillStore.Hold(itemId);
-            Later(() => Deliver(item));
+            Later(() => Raise(onPurchaseCompleteEvent, new Unibill.PurchaseEvent(item)));
         }
+        else if (answer == PurchaseAnswer.Cancel) Later(() => Raise(onPurchaseCancelled, item));
+        else if (answer == PurchaseAnswer.Refund) Later(() => Raise(onPurchaseRefunded, item));
         else Later(() => Raise(onPurchaseFailed, new Unibill.PurchaseFailedEvent(item, "The store cannot be reached")));
     }
 
@@ -63,26 +62,14 @@ public static class Unibiller
     {
         Later(() =>
         {
-            foreach (string id in UnibillStore.Held.ToArray()) Deliver(new PurchasableItem(id));
+            foreach (string id in UnibillStore.Held.ToArray()) Raise(onPurchaseCompleteEvent, new Unibill.PurchaseEvent(new PurchasableItem(id)));
             Raise(onTransactionsRestored, true);
         });
     }
 
-    public static int GetPurchaseCount(string itemId) { return Purchased().Contains(itemId) ? 1 : 0; }
+    public static int GetPurchaseCount(string itemId) { return UnibillStore.Held.Contains(itemId) ? 1 : 0; }
 
-    public static void clearTransactions() { PlayerPrefs.SetString(PurchasedKey, ""); }
-
-    static List<string> Purchased()
-    {
-        return new List<string>(PlayerPrefs.GetString(PurchasedKey).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries));
-    }
-
-    static void Deliver(PurchasableItem item)
-    {
-        List<string> ids = Purchased();
-        if (!ids.Contains(item.Id)) { ids.Add(item.Id); PlayerPrefs.SetString(PurchasedKey, string.Join("\n", ids)); }
-        Raise(onPurchaseCompleteEvent, new Unibill.PurchaseEvent(item));
-    }
+    public static void clearTransactions() { UnibillStore.Held.Clear(); }
 
     // Handlers whose object no longer exists (the world was reset) are skipped.
     static void Raise<T>(Action<T> handlers, T arg)
