@@ -150,7 +150,7 @@ public static class Play
     {
         StringBuilder text = new StringBuilder("scene: " + Application.loadedLevelName);
         if (Camera.main)
-            text.Append(" (camera: " + Camera.main.name + ")");
+            text.Append(string.Format(CultureInfo.InvariantCulture, " (camera: {0} at {1:0.##}, {2:0.##})", Camera.main.name, Camera.main.transform.position.x, Camera.main.transform.position.y));
         text.Append("\nsessions: " + PlayerPrefs.GetInt("sessionsCounter"));
         Machine machine = UnityEngine.Object.FindObjectOfType<Machine>();
         if (machine)
@@ -163,6 +163,9 @@ public static class Play
                 text.Append("\nlast sound: " + source.lastOneShot.name);
         foreach (Question question in UnityEngine.Object.FindObjectsOfType<Question>())
             text.Append("\nquestion: " + question.name);
+        foreach (Image image in UnityEngine.Object.FindObjectsOfType<Image>())
+            if (image.GetComponentInParent<CanvasGroup>())
+                text.Append("\nmessage: " + image.name);
         text.Append("\ntouchables:");
         var shown = new System.Collections.Generic.HashSet<GameObject>();
         foreach (Collider2D collider in UnityEngine.Object.FindObjectsOfType<Collider2D>())
