@@ -6,9 +6,7 @@ public static class BrandScene
 {
     public static void Build()
     {
-        GameObject cam = Play.Obj("Main Camera", null, 0, 0, -10);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>().orthographicSize = 5;
+        Play.MainCamera("Main Camera", null, 0, 5);
 
         GameObject brand = Play.Obj("PangolinBrandScreen", null, 0, 0, 0);
         Play.Clip<GAFBakedMovieClip>(brand, "Once", "brand", 170);

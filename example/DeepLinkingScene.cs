@@ -6,10 +6,7 @@ public static class DeepLinkingScene
 {
     public static void Build()
     {
-        GameObject cam = Play.Obj("Main Camera", null, 0, 0, -10);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>().orthographicSize = 5;
-        cam.AddComponent<TouchBehavior>();
+        Play.MainCamera("Main Camera", null, 0, 5).AddComponent<TouchBehavior>();
 
         // Start picks the sprite (0 English and the rest, 1 Hebrew) and shows that language's banner.
         GameObject page = Play.Touchable("DeepLinkingPromoPage", null, 0, 0, 9, 7);

@@ -10,9 +10,7 @@ public static class LobbyScene
         GameObject holderObj = Play.Obj("LobbyHolder", null, 0, 0, 0);
         Transform holder = holderObj.transform;
 
-        GameObject cam = Play.Obj("Lobby Camera", holder, 0, 0, -10);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>().orthographicSize = 5;
+        GameObject cam = Play.MainCamera("Lobby Camera", holder, 0, 5);
         cam.AddComponent<TouchBehavior>();
         // Follows the camera, so it covers whichever page (lobby, promo at x -20, parents at x 20) is shown.
         GameObject blackBgForPromo = Play.SpriteObject("BlackBgForPromo", cam.transform, 0, 0, 1);

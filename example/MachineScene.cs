@@ -17,9 +17,7 @@ public static class MachineScene
         GameObject holderObj = Play.Obj("MachineHolder", null, 0, 0, 0);
         Transform holder = holderObj.transform;
 
-        GameObject cam = Play.Obj("Machine Camera", holder, 0, -0.4f, -10);
-        cam.tag = "MainCamera";
-        cam.AddComponent<Camera>().orthographicSize = 4.656f;
+        GameObject cam = Play.MainCamera("Machine Camera", holder, -0.4f, 4.656f);
         cam.AddComponent<TouchBehavior>();
         cam.AddComponent<CameraController>();
 

@@ -206,6 +206,15 @@ public static class Play
         return go;
     }
 
+    // The scene's orthographic camera, tagged MainCamera.
+    internal static GameObject MainCamera(string name, Transform parent, float y, float size)
+    {
+        GameObject cam = Obj(name, parent, 0, y, -10);
+        cam.tag = "MainCamera";
+        cam.AddComponent<Camera>().orthographicSize = size;
+        return cam;
+    }
+
     // A blank sprite of that name.
     internal static Sprite Named(string name)
     {
