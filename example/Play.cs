@@ -75,13 +75,18 @@ public static class Play
         return float.TryParse(s, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
     }
 
-    static string Find(string name, out GameObject go)
+    // The active object of that name and its point on the screen, or the error line.
+    static string Find(string name, out GameObject go, out Vector3 screen)
     {
         go = name.Length > 0 ? GameObject.Find(name) : null;
+        screen = Vector3.zero;
         if (!go)
             return "error: no active object '" + name + "'";
         if (!Camera.main)
             return "error: no main camera";
+        screen = Camera.main.WorldToScreenPoint(go.transform.position);
+        if (!OnScreen(screen))
+            return "error: '" + name + "' is off screen";
         return null;
     }
 
@@ -102,12 +107,10 @@ public static class Play
     static string Tap(string name)
     {
         GameObject go;
-        string error = Find(name, out go);
+        Vector3 screen;
+        string error = Find(name, out go, out screen);
         if (error != null)
             return error;
-        Vector3 screen = Camera.main.WorldToScreenPoint(go.transform.position);
-        if (!OnScreen(screen))
-            return "error: '" + name + "' is off screen";
         Frames(screen, true, 3);
         Frames(screen, false, 3);
         return "";
@@ -116,12 +119,10 @@ public static class Play
     static string Drag(string name, float x, float y)
     {
         GameObject go;
-        string error = Find(name, out go);
+        Vector3 from;
+        string error = Find(name, out go, out from);
         if (error != null)
             return error;
-        Vector3 from = Camera.main.WorldToScreenPoint(go.transform.position);
-        if (!OnScreen(from))
-            return "error: '" + name + "' is off screen";
         Vector3 to = Camera.main.WorldToScreenPoint(new Vector3(x, y, go.transform.position.z));
         Frames(from, true, 2);
         const int steps = 20;
