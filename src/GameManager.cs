@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System;
 using System.Net;
 using System.IO;
+using System.Globalization;
 using System.Net.NetworkInformation;
 
 using System.Runtime.Serialization;
@@ -276,9 +277,9 @@ public class GameManager : MonoBehaviour {
         if(isFirstTime == 1337)
 		{
 			currDateTime = DateTime.Now;
-			// The date was stored with the device's current culture, and Parse also reads it with
-			// the current culture.
-			firstDateTime = DateTime.Parse(PlayerPrefs.GetString("firstDateTime"));
+			// The date is stored and read with the invariant culture, so a change of the device's
+			// region or language between launches reads the same date.
+			firstDateTime = DateTime.Parse(PlayerPrefs.GetString("firstDateTime"), CultureInfo.InvariantCulture);
 			
 			daysSinceOpened = currDateTime - firstDateTime; //TimeSpan
 			// Days counts whole days only, e.g. 1 day 23 hours gives "1". On a first launch this
@@ -290,7 +291,7 @@ public class GameManager : MonoBehaviour {
 			// 1.2. could not find a stored strings so is the first time
             PlayerPrefs.SetInt("isFirstTime" , 1337);
             firstDateTime = DateTime.Now;
-            PlayerPrefs.SetString("firstDateTime", firstDateTime.ToString());
+            PlayerPrefs.SetString("firstDateTime", firstDateTime.ToString(CultureInfo.InvariantCulture));
 		}
 	}
 	

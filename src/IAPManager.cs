@@ -7,7 +7,7 @@ using Assets.Resources.IAP;
 
 /// <summary>
 /// Singleton that wraps Unibill and owns the connecting/result overlay. Calls made before the
-/// biller is ready are held and replayed from OnBillerReady.
+/// biller is ready are held and replayed, one at a time, once it answers.
 /// </summary>
 public class IAPManager : MonoBehaviour {
 
@@ -55,17 +55,22 @@ public class IAPManager : MonoBehaviour {
 
     private bool isReady;
     /// <summary>
-    /// Multicast delegate. Init replaces it outright, so handlers added through AddOnInitialized
-    /// before Init are dropped.
+    /// Set when the biller reports a state other than SUCCESS: requests then fail at once.
+    /// </summary>
+    private bool isFailed;
+    /// <summary>
+    /// Multicast delegate. Init adds to it, so handlers added through AddOnInitialized before Init
+    /// are kept.
     /// </summary>
     private Action<bool> onInitializeFuncs;
     /// <summary>
-    /// Purchases requested before the biller is ready, replayed in request order once it succeeds.
+    /// Purchases requested before the biller is ready, replayed in request order once it succeeds,
+    /// one at a time (see ReplayHeldRequest).
     /// </summary>
     private Queue<IAPPurchase> purchasesQueue;
     /// <summary>
     /// Only one pending restore is kept. A second request before ready overwrites the first
-    /// purchaser.
+    /// purchaser. It is replayed after the held purchases.
     /// </summary>
     private IPurchaser waitingRestorer;
     private IPurchaser curPurchaser;
@@ -123,24 +128,24 @@ public class IAPManager : MonoBehaviour {
         {
             this.canvas = GameObject.Instantiate(Resources.Load("IAP/IAPCanvas")) as GameObject;
             GameObject.DontDestroyOnLoad(canvas);
+            // GameObject.Find only sees active objects, so these names are looked up in the canvas
+            // just instantiated, while they are active. They are deactivated just below.
+            connectingImage = GameObject.Find("Connecting").GetComponent<Image>();
+            restoreSucceedImage = GameObject.Find("RestoreSucceed").GetComponent<Image>();
+            restoreFailedImage = GameObject.Find("RestoreFailed").GetComponent<Image>();
+            purchaseSucceedImage = GameObject.Find("PurchaseSucceed").GetComponent<Image>();
+            purchaseFailedImage = GameObject.Find("PurchaseFailed").GetComponent<Image>();
+            connectingImage.gameObject.SetActive(false);
+            restoreSucceedImage.gameObject.SetActive(false);
+            restoreFailedImage.gameObject.SetActive(false);
+            purchaseSucceedImage.gameObject.SetActive(false);
+            purchaseFailedImage.gameObject.SetActive(false);
         }
-        // GameObject.Find only sees active objects, so these names must be active in the
-        // instantiated canvas when Init runs. They are deactivated just below.
-        connectingImage = GameObject.Find("Connecting").GetComponent<Image>();
-        restoreSucceedImage = GameObject.Find("RestoreSucceed").GetComponent<Image>();
-        restoreFailedImage = GameObject.Find("RestoreFailed").GetComponent<Image>();
-        purchaseSucceedImage = GameObject.Find("PurchaseSucceed").GetComponent<Image>();
-        purchaseFailedImage = GameObject.Find("PurchaseFailed").GetComponent<Image>();
-        connectingImage.gameObject.SetActive(false);
-        restoreSucceedImage.gameObject.SetActive(false);
-        restoreFailedImage.gameObject.SetActive(false);
-        purchaseSucceedImage.gameObject.SetActive(false);
-        purchaseFailedImage.gameObject.SetActive(false);
         // The overlay starts fully transparent and inactive. Purchase and RestorePurchases fade it
         // in from alpha 0.
         this.canvas.GetComponent<CanvasGroup>().alpha = 0.0f;
         this.canvas.SetActive(false);
-        this.onInitializeFuncs = onInitialized;
+        this.onInitializeFuncs += onInitialized;
 
         // These handlers are added on every call, so calling Init twice makes each biller event
         // fire twice.
@@ -160,41 +165,47 @@ public class IAPManager : MonoBehaviour {
             case UnibillState.SUCCESS:
                 Debug.Log("BILLEREADY!");
                 this.isReady = true;
+                this.isFailed = false;
                 if(this.onInitializeFuncs != null){
                     this.onInitializeFuncs(true);
                 }
 
-                // Each replay calls Purchase, which reactivates the overlay and starts
-                // initiatePurchase. With several queued items only the last purchaser stays in
-                // curPurchaser.
-                while(this.purchasesQueue.Count > 0) {
-                    Debug.Log("QUEUESSS");
-                    IAPPurchase tempPurchase = this.purchasesQueue.Dequeue();
-                    this.Purchase(tempPurchase.purchaser, tempPurchase.IAPID);
-                }
-
-                // waitingRestorer is not cleared after the replay. Only the null check keeps it
-                // from running again, and it would run again on a later SUCCESS.
-                if(this.waitingRestorer != null){
-                    Debug.Log("WAITING RESTORERERR");
-                    this.RestorePurchases(this.waitingRestorer);
-                }
-
+                this.ReplayHeldRequest();
                 break;
-            // Any state other than SUCCESS leaves queued purchases in the queue. The overlay set
-            // up by Purchase stays on screen.
+            // Any state other than SUCCESS fails the held requests, so the overlay set up by
+            // Purchase shows the failure and each purchaser hears of it.
             default:
                 this.isReady = false;
+                this.isFailed = true;
                 if(this.onInitializeFuncs != null){
                     this.onInitializeFuncs(false);
                 }
+                this.ReplayHeldRequest();
                 break;
         }
     }
 
     /// <summary>
+    /// Replays the first held request through Purchase or RestorePurchases. The overlay and
+    /// curPurchaser serve one request at a time, so Finish replays the next one.
+    /// </summary>
+    private void ReplayHeldRequest(){
+        if(this.purchasesQueue.Count > 0) {
+            Debug.Log("QUEUESSS");
+            IAPPurchase tempPurchase = this.purchasesQueue.Dequeue();
+            this.Purchase(tempPurchase.purchaser, tempPurchase.IAPID);
+        }
+        else if(this.waitingRestorer != null){
+            Debug.Log("WAITING RESTORERERR");
+            IPurchaser restorer = this.waitingRestorer;
+            this.waitingRestorer = null;
+            this.RestorePurchases(restorer);
+        }
+    }
+
+    /// <summary>
     /// Shows the overlay at 50% black and fades it in over 0.2s through fade. If the biller is not
-    /// ready the request is only queued.
+    /// ready the request is only queued; if it failed, the request fails.
     /// </summary>
     public void Purchase(IPurchaser purchaser, string IAPName){
         this.purchaseResult = PurchaseResult.PURCHASE_NOT_FINISHED;
@@ -205,7 +216,11 @@ public class IAPManager : MonoBehaviour {
 
         iTween.ValueTo(this.gameObject,iTween.Hash("from",0,"to",1,"time",0.2f,"onupdate","fade"));
 
-        if(!this.isReady){
+        if(this.isFailed){
+            this.curPurchaser = purchaser;
+            this.OnPurchaseFailed(null);
+        }
+        else if(!this.isReady){
             Debug.Log("PURCHASE QUEUED!");
             this.purchasesQueue.Enqueue(new IAPPurchase(purchaser, IAPName));
         }
@@ -229,7 +244,11 @@ public class IAPManager : MonoBehaviour {
         this.canvas.GetComponentInChildren<RawImage>().color = new Color(0,0,0,0.5f);
 
         iTween.ValueTo(this.gameObject,iTween.Hash("from",0,"to",1,"time",0.2f,"onupdate","fade"));
-        if(!this.isReady){
+        if(this.isFailed){
+            this.curPurchaser = purchaser;
+            this.OnRestoreTransactions(false);
+        }
+        else if(!this.isReady){
 
             Debug.Log("QUEUED RESTORE!");
             this.waitingRestorer = purchaser;
@@ -397,7 +416,7 @@ public class IAPManager : MonoBehaviour {
 
     /// <summary>
     /// Target of iTween's "oncomplete". It hides every overlay element, then gives the stored
-    /// result to the purchaser.
+    /// result to the purchaser and replays the next held request.
     /// </summary>
     public void Finish()
     {
@@ -439,6 +458,7 @@ public class IAPManager : MonoBehaviour {
 
         // Reset so that a stray press cannot dismiss the overlay again before the next request.
         purchaseResult = PurchaseResult.PURCHASE_NOT_FINISHED;
+        this.ReplayHeldRequest();
     }
 
 }

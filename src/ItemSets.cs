@@ -289,11 +289,13 @@ public class ItemSets : MonoBehaviour {
         SingleSet currSet = arrSets[setIndex];
         foreach (MachineObjects component in currSet.GetLeftCol())
         {
-            // Resetting the position does not stop the looping ShakeAnime tween on these objects.
+            // The looping ShakeAnime tween is stopped before the position is reset.
+            iTween.Stop(component.gameObject);
             component.transform.position = component.machineObjStartingPos;
         }
         foreach (MachineObjects component in currSet.GetRightCol())
         {
+            iTween.Stop(component.gameObject);
             component.transform.position = component.machineObjStartingPos;
         }
     }

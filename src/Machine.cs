@@ -862,7 +862,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
 
     private void EnterChangeSetProc()
     {
-        if (fullVersionUnlocked)
+        // With one set (no handle) there is no set to change to.
+        if (fullVersionUnlocked || this.changeSetsHandle == null)
         {
             this.ChangeToNextState();
             return;

@@ -65,7 +65,7 @@ public class ParentalControlManager : MonoBehaviour
 			    pcWindow = (Instantiate(Resources.Load("ParentalControl/PCWindow")) as GameObject).GetComponentInChildren<ParentalControlWindow> ();
                 ourWindow = pcWindow;
             }
-            myCanvas.transform.SetParent(ourWindow.transform, false);
+            ourWindow.transform.SetParent(myCanvas.transform, false);
             
         }
 

@@ -10,11 +10,10 @@ public class ParentsHeader : MonoBehaviour
 	// Use this for initialization
 	void Start ()
 	{
-		// Outside the "Machine" scene, Settings and Facebook move to x 3.9 and 3.1. Note that z is
-		// set from the current y.
+		// Outside the "Machine" scene, Settings and Facebook move to x 3.9 and 3.1.
 		if(GameManager.instance.GetMachineScene() != "Machine"){
-			transform.FindChild("ParentsHeader_Settings").transform.localPosition = new Vector3(3.9f, transform.FindChild("ParentsHeader_Settings").transform.localPosition.y, transform.FindChild("ParentsHeader_Settings").transform.localPosition.y);
-			transform.FindChild("ParentsHeader_Facebook").transform.localPosition = new Vector3(3.1f, transform.FindChild("ParentsHeader_Facebook").transform.localPosition.y, transform.FindChild("ParentsHeader_Facebook").transform.localPosition.y);
+			transform.FindChild("ParentsHeader_Settings").transform.localPosition = new Vector3(3.9f, transform.FindChild("ParentsHeader_Settings").transform.localPosition.y, transform.FindChild("ParentsHeader_Settings").transform.localPosition.z);
+			transform.FindChild("ParentsHeader_Facebook").transform.localPosition = new Vector3(3.1f, transform.FindChild("ParentsHeader_Facebook").transform.localPosition.y, transform.FindChild("ParentsHeader_Facebook").transform.localPosition.z);
 		}
 	}
 	

@@ -30,9 +30,8 @@ public class SoundManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// A manager already in the scene is reused; otherwise a persistent one is built along with its
-	/// three sources. A scene instance found here never gets the static sources assigned in this
-	/// block.
+	/// A manager already in the scene is reused; otherwise a persistent one is built. Either way
+	/// it gets its three sources here.
 	/// </summary>
 	public static SoundManager instance
 	{
@@ -48,11 +47,10 @@ public class SoundManager : MonoBehaviour
 
 					_instance = go.AddComponent< SoundManager >();
 
-					MusicAudioSource = go.AddComponent< AudioSource >();
-					CreatureAudioSource = go.AddComponent< AudioSource >();
-					GeneralAudioSource = go.AddComponent< AudioSource >();
-
 				}
+				MusicAudioSource = _instance.gameObject.AddComponent< AudioSource >();
+				CreatureAudioSource = _instance.gameObject.AddComponent< AudioSource >();
+				GeneralAudioSource = _instance.gameObject.AddComponent< AudioSource >();
 			}
 			return _instance;
 		}

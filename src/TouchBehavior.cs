@@ -204,7 +204,7 @@ public class TouchBehavior : MonoBehaviour
                 }
             }
 
-            if (Input.touches[0].phase == TouchPhase.Ended)
+            if (Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled)
             {
                 currentlyDraggedTransform = null;
 
@@ -272,7 +272,7 @@ public class TouchBehavior : MonoBehaviour
             {
                 ray = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
             }
-            if (Input.touches[0].phase == TouchPhase.Ended && chicken)
+            if ((Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) && chicken)
             {
                 chicken.GetComponent<TouchedObjects>().StopTouchCall();
                 chicken = null;

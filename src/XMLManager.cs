@@ -87,14 +87,15 @@ public class XMLManager : MonoBehaviour {
 
         if (xmlFile != null)
         {
-            isDownloading = true;
-            // isXMLDownloaded keeps a finished response from being read again on later frames.
+            isDownloading = !isXMLDownloaded;
+            // isXMLDownloaded keeps a finished response from being read again on later frames,
+            // also when the read throws.
             if (xmlFile.isDone && !isXMLDownloaded)
             {
-                ReadXml();
-
                 isXMLDownloaded = true;
                 isDownloading = false;
+
+                ReadXml();
             }
         }
     }
@@ -147,8 +148,8 @@ public class XMLManager : MonoBehaviour {
                     }
                 }
 
-                // A repeated child name makes Add throw, ending the read before isXmlRead is set.
-                x.childNodes.Add(child.Name, childNode);
+                // A repeated child name keeps the last child of that name.
+                x.childNodes[child.Name] = childNode;
             }
             xmlElements.Add(x);
         }
@@ -176,6 +177,7 @@ public class XMLManager : MonoBehaviour {
         Debug.Log("*********ENTERING XML DOWNLOAD******");
         //DOWNLOAD THE XML FILE
         xmlFile = new WWW(xmlUrl);
+        isXMLDownloaded = false;
         // Kept for ReadXml, which runs in a later frame once the download finishes.
         this.elementTag = elementTag;
         if (!xmlTagHandlerDict.ContainsKey(elementTag))

@@ -110,11 +110,22 @@ public class MachineTests : TestGame
         Assert.Equal(1, Machine.currSetIndex);
     }
 
-    [Fact]
-    public void KeepsTheSetWithTheFullVersion()
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void KeepsTheSetWithTheFullVersionOrWithASingleSet(bool fullVersion)
     {
-        UnibillStore.Hold(GameManager.instance.IAPEventName);
-        ToMachine();
+        if (fullVersion)
+        {
+            UnibillStore.Hold(GameManager.instance.IAPEventName);
+            ToMachine();
+        }
+        else
+        {
+            Do("wait 6");
+            GameManager.instance.numOfSets = 1;
+            Do("tap PlayButton", "wait 7");
+        }
         CountedMixes(9);
         Do(MixOnce);
         Assert.Equal(0, Machine.currSetIndex);

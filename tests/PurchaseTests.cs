@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using Assets.Resources.IAP;
 using GAF.Core;
 using UnityEngine;
 using Xunit;
@@ -157,6 +159,66 @@ public class PurchaseTests : TestGame
         Assert.Contains("LOBBY RESTORED!!!! False", log.ToString());
         Assert.True(Enabled("ParentsZoneCollider") && Enabled("RestoreCollider"));
         Assert.False(GameManager.instance.getMachineRestore());
+    }
+
+    // What the IAP manager tells a purchaser, in order.
+    class Purchaser : IPurchaser
+    {
+        public readonly List<string> heard = new List<string>();
+        public void onPurchaseComplete(Unibill.PurchaseEvent item) { heard.Add("complete"); }
+        public void onPurchaseFailed(Unibill.PurchaseFailedEvent item) { heard.Add("failed"); }
+        public void onPurchaseCancelled(PurchasableItem item) { heard.Add("cancelled"); }
+        public void onPurchaseRefunded(PurchasableItem item) { heard.Add("refunded"); }
+        public void onTransactionsRestored(bool isRestored) { heard.Add("restored " + isRestored); }
+    }
+
+    [Fact]
+    public void PurchaseHeldForTheBillerFailsWhenItFailsAndSoDoesALaterOne()
+    {
+        UnibillStore.HoldReady = true;
+        Play.Setup(saves);
+        ToLockedCreature();
+        Do("tap FullVersionAd", "wait 1", "tap FullVerPromoPage(Clone)", "wait 1");
+        Answer(true);
+        Do("wait 1");
+        Assert.Contains("PURCHASE QUEUED!", log.ToString());
+        Assert.True(Active("Connecting"));
+        UnibillStore.Ready(UnibillState.CRITICAL_ERROR);
+        Do("wait 1");
+        Assert.True(Active("PurchaseFailed"));
+        Do("click Dim", "wait 1");
+        Assert.False(Active("IAPCanvas"));
+        Assert.Equal(S.INAPP_CREATURE_LOCKED, Machine.currMachineStates);
+
+        Do("tap FullVerPromoPage(Clone)", "wait 1");
+        Answer(true);
+        Do("wait 1");
+        Assert.True(Active("PurchaseFailed"));
+    }
+
+    [Fact]
+    public void RequestsHeldForTheBillerRunOneAtATimeEachToItsPurchaser()
+    {
+        UnibillStore.HoldReady = true;
+        Play.Setup(saves);
+        Do("wait 1");
+        Purchaser first = new Purchaser(), second = new Purchaser(), restorer = new Purchaser();
+        IAPManager.instance.Purchase(first, GameManager.instance.IAPEventName);
+        IAPManager.instance.Purchase(second, GameManager.instance.IAPEventName);
+        IAPManager.instance.RestorePurchases(restorer);
+        UnibillStore.Ready(UnibillState.SUCCESS);
+        foreach (Purchaser p in new[] { first, second })
+        {
+            Do("wait 1");
+            Assert.True(Active("PurchaseFailed"));
+            Assert.Empty(p.heard);
+            Do("click Dim", "wait 1");
+            Assert.Equal(new[] { "failed" }, p.heard);
+        }
+        Assert.True(Active("RestoreFailed"));
+        Do("click Dim", "wait 1");
+        Assert.Equal(new[] { "restored False" }, restorer.heard);
+        Assert.False(Active("IAPCanvas"));
     }
 
     [Theory]

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using GAF.Core;
 using UnityEngine;
 using Xunit;
@@ -81,5 +82,22 @@ public class StartTests : TestGame
         Assert.Equal(1, PlayerPrefs.GetInt("sessionsCounter"));
         Do("wait 1");
         Assert.Equal(2, PlayerPrefs.GetInt("sessionsCounter"));
+    }
+
+    [Fact]
+    public void ASecondRunAfterTheRegionChangedCountsTheDaysSinceTheFirst()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            Do("wait 1");
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Play.Setup(saves);
+            Do("wait 1");
+            Assert.Equal("0", GameManager.instance.daysSinceOpenedStr);
+            Assert.Equal(2, PlayerPrefs.GetInt("sessionsCounter"));
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 }

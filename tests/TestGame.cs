@@ -13,6 +13,7 @@ public abstract class TestGame : IDisposable
     {
         UnibillStore.Held.Clear();
         UnibillStore.NextAnswer = PurchaseAnswer.Fail;
+        UnibillStore.HoldReady = false;
         FacebookShare.SignInForTest(false);
         Host.Log = log;
         Play.Setup(saves);

@@ -9,6 +9,11 @@ public static class UnibillStore
     // The store's answer to the next initiatePurchase; it falls back to Fail after each purchase.
     public static PurchaseAnswer NextAnswer;
 
+    // Set before the game starts: the biller answers Initialise only when the test calls Ready.
+    public static bool HoldReady;
+
+    public static void Ready(UnibillState state) { Unibiller.Ready(state); }
+
     public static void Hold(string itemId)
     {
         if (!Held.Contains(itemId)) Held.Add(itemId);

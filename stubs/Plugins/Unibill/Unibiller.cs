@@ -1,6 +1,6 @@
 // Stand-in for the Unibill billing plug-in: no store can be reached here, so it answers unpaid. Initialise reports
-// ready; initiatePurchase fails; restore delivers what the store holds (nothing unless a test put it there, see
-// UnibillStore). Events arrive on a later frame, as from a store.
+// ready (unless a test holds that answer); initiatePurchase fails; restore delivers what the store holds (nothing
+// unless a test put it there). See UnibillStore. Events arrive on a later frame, as from a store.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -40,8 +40,10 @@ public static class Unibiller
 
     public static void Initialise(List<PurchasableItem> runtimeItems = null)
     {
-        Later(() => Raise(onBillerReady, UnibillState.SUCCESS));
+        if (!UnibillStore.HoldReady) Ready(UnibillState.SUCCESS);
     }
+
+    internal static void Ready(UnibillState state) { Later(() => Raise(onBillerReady, state)); }
 
     public static void initiatePurchase(string itemId, string developerPayload = "")
     {
