@@ -57,8 +57,8 @@ public class AnalyticsCombined : MonoSingleton<AnalyticsCombined>
         // Mixpanel takes object values, so the string pairs are copied into a new dictionary;
         // Flurry gets the original. eventParameters must not be null.
         var newEventParameters = new Dictionary<string, object>();
-        foreach (var stringValuePair in eventParameters.Keys)
-            newEventParameters.Add(stringValuePair, eventParameters[stringValuePair]);
+        foreach (var key in eventParameters.Keys)
+            newEventParameters.Add(key, eventParameters[key]);
         
         mixpanel.SendEvent(eventName, newEventParameters);
     }

@@ -21,7 +21,7 @@ public class CreatureBehavior : TouchedObjects {
 	int highJumpThreshold;
 	int normalJumpThreshold;
 	int gestureDirection;
-	int tempSeqNum;
+	int currSeqNum;
 	public string[] seqNameArr;
 	public string returnSeqName;
 
@@ -116,7 +116,7 @@ public class CreatureBehavior : TouchedObjects {
 		creatureInSize = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureInSize * iphoneScalingRatioIn;
 		creatureSpinSize = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureSpinSize;
 		creatureJumpFromMachineMin = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureJumpFromMachineMin;
-		creatureJumpFromMachineMax = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureJumpFromMahcineMax;
+		creatureJumpFromMachineMax = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureJumpFromMachineMax;
 		creatureJumpNormalMin = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureJumpNormalMin;
 		creatureJumpNormalMax = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureJumpNormalMax;
 		creatureJumpDirectionMin = GameParameters.GetGameParameters().GetCreature(machineScript.currAnimalObj.GetActiveItem().name + machineScript.currInstrumentObj.GetActiveItem().name).creatureJumpDirectionMin;
@@ -133,7 +133,7 @@ public class CreatureBehavior : TouchedObjects {
 		normalJumpCounter = 0;
 		highJumpCounter = 0;
 		gestureDirection = 0;
-		tempSeqNum = -1;
+		currSeqNum = -1;
 
 		// With normal threshold 3 and high threshold 2, every third sequence change adds a jump
 		// and every sixth is a high sideways one.
@@ -199,25 +199,25 @@ public class CreatureBehavior : TouchedObjects {
 		// the last.
 		if(creatureGAF.isPlaying() == false && isReturningToMachine == false && isLocked == false)
 		{
-			tempSeqNum++;
+			currSeqNum++;
 			// Wrap mode None makes each sequence play once, so isPlaying turns false and the next
 			// one gets picked.
 			creatureGAF.setAnimationWrapMode(GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None); // THIS IS TO PREVENT THE LOOP THING
-			creatureGAF.setSequence(seqNameArr[tempSeqNum], true);
+			creatureGAF.setSequence(seqNameArr[currSeqNum], true);
 
 			if(_shadowScript)
 			{
-				_shadowScript.UpDateGafClip(seqNameArr[tempSeqNum], GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
+				_shadowScript.UpdateGafClip(seqNameArr[currSeqNum], GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
 			}
 			
 			JumpLogic();
 
-			string tempCreatureSoundName = "creature" + seqNameArr[tempSeqNum].ToUpper();
+			string tempCreatureSoundName = "creature" + seqNameArr[currSeqNum].ToUpper();
 			soundMan.PlaySoundFromCreatureAudioClipSource((SoundManager.AudioClipsNames)Enum.Parse(typeof (SoundManager.AudioClipsNames), tempCreatureSoundName), 1.0f, false);
 
-			if(tempSeqNum == seqNameArr.Length - 1)
+			if(currSeqNum == seqNameArr.Length - 1)
 			{
-				tempSeqNum = -1;
+				currSeqNum = -1;
 			}
 		}
 
@@ -302,31 +302,31 @@ public class CreatureBehavior : TouchedObjects {
 	{
 		isChosenAnim = true;
 
-		// Shares tempSeqNum with Update, so a tap skips the creature ahead in the same sequence
+		// Shares currSeqNum with Update, so a tap skips the creature ahead in the same sequence
 		// order.
-		tempSeqNum++;
-		creatureGAF.setSequence(seqNameArr[tempSeqNum], true);
+		currSeqNum++;
+		creatureGAF.setSequence(seqNameArr[currSeqNum], true);
 		creatureGAF.setAnimationWrapMode(GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None); // THIS IS TO RESET THE LOOP
 		creatureGAF.gotoAndPlay(1);
 
 		if(_shadowScript)
 		{
-			_shadowScript.UpDateGafClip(seqNameArr[tempSeqNum], GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
+			_shadowScript.UpdateGafClip(seqNameArr[currSeqNum], GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
 		}
 		JumpLogic();
 
-		string tempCreatureSoundName = "creature" + seqNameArr[tempSeqNum].ToUpper();
+		string tempCreatureSoundName = "creature" + seqNameArr[currSeqNum].ToUpper();
 		soundMan.PlaySoundFromCreatureAudioClipSource((SoundManager.AudioClipsNames)Enum.Parse(typeof (SoundManager.AudioClipsNames), tempCreatureSoundName), 1.0f, false);
 
-		if(tempSeqNum == seqNameArr.Length - 1)
+		if(currSeqNum == seqNameArr.Length - 1)
 		{
-			tempSeqNum = -1;
+			currSeqNum = -1;
 		}
 	}
 
 	void UpGestureActivated ()
 	{
-		print(tempSeqNum);
+		print(currSeqNum);
 
 		isChosenAnim = true;
 
@@ -335,7 +335,7 @@ public class CreatureBehavior : TouchedObjects {
 
 		if(_shadowScript)
 		{
-			_shadowScript.UpDateGafClip("up", GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
+			_shadowScript.UpdateGafClip("up", GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
 		}
 
 		soundMan.PlaySoundFromCreatureAudioClipSource(SoundManager.AudioClipsNames.creatureUP, 1.0f, false);
@@ -343,7 +343,7 @@ public class CreatureBehavior : TouchedObjects {
 
 	void LeftGestureActivated()
 	{
-		print(tempSeqNum);
+		print(currSeqNum);
 
 		isChosenAnim = true;
 
@@ -352,7 +352,7 @@ public class CreatureBehavior : TouchedObjects {
 
 		if(_shadowScript)
 		{
-			_shadowScript.UpDateGafClip("left", GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
+			_shadowScript.UpdateGafClip("left", GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
 		}
 
 		gestureDirection = -1;
@@ -370,7 +370,7 @@ public class CreatureBehavior : TouchedObjects {
 
 	void RightGestureActivated()
 	{
-		print(tempSeqNum);
+		print(currSeqNum);
 
 		isChosenAnim = true;
 
@@ -379,7 +379,7 @@ public class CreatureBehavior : TouchedObjects {
 
 		if(_shadowScript)
 		{
-			_shadowScript.UpDateGafClip("right", GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
+			_shadowScript.UpdateGafClip("right", GAFInternal.Core.GAFWrapMode.kGAFWrapMode_None);
 		}
 
 		gestureDirection = 1;
@@ -396,7 +396,7 @@ public class CreatureBehavior : TouchedObjects {
 
 	void DownGestureActivated()
 	{
-		print(tempSeqNum);
+		print(currSeqNum);
 
 		isChosenAnim = true;
 

@@ -435,7 +435,7 @@ public class GameManager : MonoBehaviour {
          // The screen size is reduced by its greatest common divisor to a ratio name, e.g.
          // 1024x768 has divisor 256 and gives "4_3", and 1280x800 has divisor 160 and gives "8_5".
          // If width and height are both zero the divisor is zero and the division throws.
-         string tempRatioString = (Screen.width/CalculateGreatestDevider(Screen.width,Screen.height)) + "_" + (Screen.height/CalculateGreatestDevider(Screen.width,Screen.height));
+         string tempRatioString = (Screen.width/CalculateGreatestCommonDivisor(Screen.width,Screen.height)) + "_" + (Screen.height/CalculateGreatestCommonDivisor(Screen.width,Screen.height));
          // Only "Ratio_" names are tried, so this method yields Ratio_8_5, Ratio_4_3 or iPad. Any
          // other ratio, such as 1136x640 reducing to "71_40", falls back to iPad.
          if(Enum.IsDefined(typeof(DevicesTypes),"Ratio_" + tempRatioString))
@@ -1254,7 +1254,7 @@ public class GameManager : MonoBehaviour {
     /// Euclid's algorithm, e.g. for (1024, 768): 1024 % 768 = 256, then 768 % 256 = 0, so the
     /// result is 256. With b = 0 it returns a unchanged.
     /// </summary>
-    public static int CalculateGreatestDevider(int a, int b) 
+    public static int CalculateGreatestCommonDivisor(int a, int b) 
     {
         int remainder; 
         

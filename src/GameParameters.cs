@@ -22,7 +22,7 @@ public class GameParameters {
 	public const float TIME_FOR_INSERT_THE_ITEM_TO_THE_MACHINE = 1.2f;
 
 	//Machine properties
-	public const float LEFT_DOOR_OPENINING_X_POS = -4.46f;
+	public const float LEFT_DOOR_OPENING_X_POS = -4.46f;
 	public const float RIGHT_DOOR_OPENING_X_POS = 1.76f;
 	public const float TIME_TO_OPEN_DOORS = 1.5f;
 	public const float TIME_TO_CLOSE_DOORS = 0.8f;
@@ -646,10 +646,7 @@ public class CreatureStats {
 	public float creatureInSize;
 	public float creatureSpinSize;
 	public float creatureJumpFromMachineMin;
-	/// <summary>
-	/// The field and parameter share this spelling, so renaming one means renaming the other.
-	/// </summary>
-	public float creatureJumpFromMahcineMax;
+	public float creatureJumpFromMachineMax;
 	public float creatureJumpNormalMin;
 	public float creatureJumpNormalMax;
 	public float creatureJumpDirectionMin;
@@ -660,7 +657,7 @@ public class CreatureStats {
 	public float creatureLockedScale;
 	
 	public CreatureStats(float creatureOutSize, float creatureInSize, float creatureSpinSize, 
-	                     float creatureJumpFromMachineMin, float creatureJumpFromMahcineMax, 
+	                     float creatureJumpFromMachineMin, float creatureJumpFromMachineMax, 
 	                     float creatureJumpNormalMin, float creatureJumpNormalMax, 
 	                     float creatureJumpDirectionMin, float creatureJumpDirectionMax, 
 	                     float creatureGravityScale, float yPosLockedInMachine, float xPosLockedInMachine, 
@@ -669,7 +666,7 @@ public class CreatureStats {
 		this.creatureInSize = creatureInSize;
 		this.creatureSpinSize = creatureSpinSize;
 		this.creatureJumpFromMachineMin = creatureJumpFromMachineMin;
-		this.creatureJumpFromMahcineMax = creatureJumpFromMahcineMax;
+		this.creatureJumpFromMachineMax = creatureJumpFromMachineMax;
 		this.creatureJumpNormalMin = creatureJumpNormalMin;
 		this.creatureJumpNormalMax = creatureJumpNormalMax;
 		this.creatureJumpDirectionMin = creatureJumpDirectionMin;

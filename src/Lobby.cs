@@ -25,7 +25,7 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
     bool isParentalZone;
     bool isBanner;
     bool isAlreadyOuting;
-    float timeSinceLastChangeSeq;
+    float lastChangeSeqTime;
 
     public GameObject playButton;
     public GameObject blackBgForPromo;
@@ -94,7 +94,7 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
     // tempBool - true is the boxes are in the viewport postion, and vice versa
     public void ChangeBoxSeq(List<string> tempList, List<string> tempList2, bool tempBool)
     {
-        timeSinceLastChangeSeq = Time.time;
+        lastChangeSeqTime = Time.time;
         isAlreadyOuting = false;
         currListIn = tempList;
         currListOut = tempList2;
@@ -239,7 +239,7 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
 				});	
     }
 
-    public void ShowParentalParentalQuestion()
+    public void ShowParentsZoneParentalQuestion()
     {
         ShowParentalQuestion();
         isParentalZone = true;
@@ -411,7 +411,7 @@ public class LobbyButton : Buttons {
     public AsyncOperation asyncLoadingGameMachine;
     private MachineHolder machineHolder;
     private LobbyHolder lobbyHolder;
-    public bool isFirstTimeToActivateMachine;    
+    public bool isMachineActivated;    
     public GameObject blackBg;
 
     // These variable are used to deactivate the lobby after the machine scene was loaded
@@ -443,7 +443,7 @@ public class LobbyButton : Buttons {
         asyncLoadingGameMachine.allowSceneActivation = false;
 
         TouchedObjects.machineScript = null;
-        isFirstTimeToActivateMachine = false;
+        isMachineActivated = false;
 	}
 
     private void OnEnable()
@@ -476,10 +476,10 @@ public class LobbyButton : Buttons {
         transform.localScale = new Vector3(1, 1, 1);
 
         // If this is the first time the game is loaded..
-        if (!isFirstTimeToActivateMachine)
+        if (!isMachineActivated)
         {
-            isFirstTimeToActivateMachine = true;
-            touchBehavior.ForceTheChickenOut();
+            isMachineActivated = true;
+            touchBehavior.DropTheTouchedTransform();
             asyncLoadingGameMachine.allowSceneActivation = true;
         }
         else if (!machineHolder)
@@ -488,13 +488,13 @@ public class LobbyButton : Buttons {
             // preloaded scene has activated. It is cached for every press after that.
             machineHolder = FindObjectOfType(typeof(MachineHolder)) as MachineHolder;
             machineHolder.ActivateTheMachine();
-            touchBehavior.ForceTheChickenOut();
+            touchBehavior.DropTheTouchedTransform();
             lobbyHolder.DeactivateTheLobby();
         }            
         else
         {
             machineHolder.ActivateTheMachine();
-            touchBehavior.ForceTheChickenOut();
+            touchBehavior.DropTheTouchedTransform();
             lobbyHolder.DeactivateTheLobby();
         }
     }

@@ -47,7 +47,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     }
 	
     //Strings
-    private string tempStr;
+    private string currCreaturePrefabName;
     private string globalCombinationsCounterStr;
     private string currCombinationsCounterStr;
 
@@ -308,7 +308,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         this.mixButtonScale = this.mixButton.transform.localScale;
         doorColliderBool = true;
         InitHomeButton();
-        tempStr = "Hello";
+        currCreaturePrefabName = "Hello";
         
         // After the opening animation, set the current collider on and off
         this.itemSetsScript.EnableLeftColumnItemColliders(this._currSetIndex);
@@ -818,7 +818,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         this.changeSetsHandle.SetActive(true);
 
         SwitchSetHandleButton switchSetScript = this.changeSetsHandle.GetComponent<SwitchSetHandleButton>();
-        switchSetScript.SetSwitchHandleActivate(false);
+        switchSetScript.SetSwitchHandleExiting(false);
 
         // Distinguishing the sets for full vs simple versions
         if (fullVersionUnlocked)
@@ -917,7 +917,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         if (this.changeSetsHandle == null)
             return;
         SwitchSetHandleButton switchSetScript = this.changeSetsHandle.GetComponent<SwitchSetHandleButton>();
-        switchSetScript.SetSwitchHandleActivate(true);
+        switchSetScript.SetSwitchHandleExiting(true);
         if (this._currSetIndex == 0)
             switchSetScript.PlayForMachine("out set 2");
         else if (this._currSetIndex == 1)
@@ -1111,9 +1111,9 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
                 // "Prefabs/DragSheepBulb" becomes "DragSheepBulb". That name is the key into
                 // jumpDict and, later, terrainDict, so every path in the animal dictionaries needs
                 // exactly one '/' and a matching jumpDict entry.
-                tempStr = this.animalDict[this.currAnimalObj.GetActiveItem().name]
+                currCreaturePrefabName = this.animalDict[this.currAnimalObj.GetActiveItem().name]
                 [this.currInstrumentObj.GetActiveItem().name].Split('/')[1];
-                thresholdTimeForIndividualCreatureToLeaveTheMachine = this.jumpDict[tempStr];
+                thresholdTimeForIndividualCreatureToLeaveTheMachine = this.jumpDict[currCreaturePrefabName];
 
                 // Locked and share-gated creatures loop their "normal" sequence because they stay
                 // inside the machine until the lock is resolved. Unlocked creatures keep the
@@ -1145,12 +1145,12 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
             UnityThreadHelper.Dispatcher.Dispatch(() =>
             {
                 // This runs at 2s and relies on LoadCreatureGAF, at 0s, having already set
-                // currCreature and tempStr. A creature flagged hasDiffBackground must have its
-                // prefab name in terrainDict.
+                // currCreature and currCreaturePrefabName. A creature flagged hasDiffBackground
+                // must have its prefab name in terrainDict.
                 if (this.currCreature.GetComponent<CreatureBehavior>().hasDiffBackground)
                 {
                     this.altTerrainHolder.SetActive(true);
-                    this.altTerrainHolder.GetComponent<AltTerrainHolder>().ChangeTerrainSprite(terrainDict[tempStr]);
+                    this.altTerrainHolder.GetComponent<AltTerrainHolder>().ChangeTerrainSprite(terrainDict[currCreaturePrefabName]);
                     // The alternative terrain starts fully transparent. ChangeTheBackground only
                     // fades from an alpha of exactly 0 or 1, so this puts it in a known state.
                     this.altTerrainHolder.GetComponent<SpriteRenderer>().color = new Color(1, 1, 1, 0);
@@ -2051,7 +2051,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         isFirstTimeChangeSetMagically = false;
 
         // Bringing back the shake animation upon a new initting
-        this.InitAnimationSequences1();
+        this.InitAnimationSequences();
 
         // Initting potential ncoming banners
         if (this.changeSetsHandle != null)
@@ -2114,7 +2114,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
 	/// Resets the machine part animations to their starting sequences, and the mix button to its
 	/// stored scale, for a fresh visit.
 	/// </summary>
-	private void InitAnimationSequences1()
+	private void InitAnimationSequences()
     {
         this.gear.GetComponent<GearButton>().InitForMachineInit();
         this.slotHandle.GetComponent<SlotHandleButton>().InitForMachineInit("empty", false);
@@ -2228,7 +2228,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
 		this.lobbyHolder.ActivateTheLobby();
 		
         // Force out the creature on the wax paper as it may be still there
-		this.touchBehavior.ForceTheChickenOut();
+		this.touchBehavior.DropTheTouchedTransform();
         this.machineHolder.DeactivateTheMachine();
 	}
 

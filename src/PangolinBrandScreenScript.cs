@@ -8,7 +8,7 @@ public class PangolinBrandScreenScript : MonoBehaviour
     GameManager                     game;
     SoundManager                    soundMan;
     private SpriteRenderer          blackPixelSprite;
-    string                          test;
+    string                          lobbySceneName;
 
     // Use this for initialization
     void Start ()
@@ -21,7 +21,7 @@ public class PangolinBrandScreenScript : MonoBehaviour
 
         currClipPlaying = gameObject.GetComponent<GAFBakedMovieClip>();
 
-        test = "Lobby";
+        lobbySceneName = "Lobby";
     }
 
 	// Update is called once per frame
@@ -33,7 +33,7 @@ public class PangolinBrandScreenScript : MonoBehaviour
     
     void LoadLevel()
     {
-        Application.LoadLevel(test);
+        Application.LoadLevel(lobbySceneName);
     }
     
     void UpdateFade(float value)

@@ -25,10 +25,10 @@ public class ParentalControlManager : MonoBehaviour
 				_instance = FindObjectOfType(typeof(ParentalControlManager)) as ParentalControlManager;
 				if (_instance == null) {			
 					// No ParentalControlManager exists yet, so create a new one
-					var analyticsObject = new GameObject("ParentalControlManager");
-					DontDestroyOnLoad(analyticsObject);
+					var managerObject = new GameObject("ParentalControlManager");
+					DontDestroyOnLoad(managerObject);
 					
-					_instance = analyticsObject.AddComponent<ParentalControlManager>();
+					_instance = managerObject.AddComponent<ParentalControlManager>();
 				}
 			}
 			return _instance;

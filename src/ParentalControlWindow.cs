@@ -16,7 +16,7 @@ public class ParentalControlWindow : MonoBehaviour {
 
 	Questions questions;
 
-	Transform canvas;
+	Transform panel;
 
 	GameObject eyes;
 
@@ -51,7 +51,7 @@ public class ParentalControlWindow : MonoBehaviour {
 
 		eyes = GameObject.Find("eyes");
 
-		canvas = GameObject.Find("Panel").transform;
+		panel = GameObject.Find("Panel").transform;
 
 		questions = gameObject.GetComponentInChildren<Questions >();
 
@@ -61,14 +61,14 @@ public class ParentalControlWindow : MonoBehaviour {
 
 		// Eyes stay hidden until the fade-in passes half alpha, in ChangeParentAlpha.
 		eyes.GetComponent<Renderer>().enabled = false;
-		canvas.GetComponent<CanvasGroup>().alpha = 0;
+		panel.GetComponent<CanvasGroup>().alpha = 0;
 
 		iTween.ValueTo(gameObject, iTween.Hash("from", 0, "to", 1,"time",0.2f, "onupdate", "ChangeParentAlpha"));
 
 
 		curQuestion = questions.GetRandomQuestion( ParentalPrefabsLocation );
 
-		curQuestion.transform.SetParent( canvas, false );
+		curQuestion.transform.SetParent( panel, false );
 
 		// The question prefab's answer is 1-based; LoadAnswers turns it into an index into the ten
 		// button names.
@@ -117,7 +117,7 @@ public class ParentalControlWindow : MonoBehaviour {
 		if( coinFlip ) {
 			tempAnswer = Instantiate( Resources.Load( ParentalPrefabsLocation + answers[ correctAnswer ] ), getAnswerVector(1), Quaternion.identity ) as GameObject;
 			tempAnswer.GetComponent<Number>().setAsCorrectAnswer();
-			tempAnswer.transform.SetParent( canvas, false );
+			tempAnswer.transform.SetParent( panel, false );
 			tempAnswer.transform.localScale = new Vector3 (0.8f, 0.8f);
 			curAnswers.Add( tempAnswer );
 
@@ -127,14 +127,14 @@ public class ParentalControlWindow : MonoBehaviour {
 
 			tempRandom = UnityEngine.Random.Range( 0, answers.Count );
 			tempAnswer = Instantiate( Resources.Load( ParentalPrefabsLocation + answers[ tempRandom ] ), getAnswerVector(3), Quaternion.identity ) as GameObject;
-			tempAnswer.transform.SetParent( canvas, false );
+			tempAnswer.transform.SetParent( panel, false );
 			tempAnswer.transform.localScale = new Vector3 (0.8f, 0.8f);
 			curAnswers.Add( tempAnswer );
 			answers.RemoveAt( tempRandom );
 		} else {
 			tempAnswer = Instantiate( Resources.Load( ParentalPrefabsLocation + answers[ correctAnswer ] ), getAnswerVector(3), Quaternion.identity ) as GameObject;
 			tempAnswer.GetComponent<Number>().setAsCorrectAnswer();
-			tempAnswer.transform.SetParent( canvas, false );
+			tempAnswer.transform.SetParent( panel, false );
 			tempAnswer.transform.localScale = new Vector3 (0.8f, 0.8f);
 			curAnswers.Add( tempAnswer );
 
@@ -142,7 +142,7 @@ public class ParentalControlWindow : MonoBehaviour {
 
 			tempRandom = UnityEngine.Random.Range( 0, answers.Count );
 			tempAnswer = Instantiate( Resources.Load( ParentalPrefabsLocation + answers[ tempRandom ] ), getAnswerVector(1), Quaternion.identity ) as GameObject;
-			tempAnswer.transform.SetParent( canvas, false );
+			tempAnswer.transform.SetParent( panel, false );
 			tempAnswer.transform.localScale = new Vector3 (0.8f, 0.8f);
 			curAnswers.Add( tempAnswer );
 			answers.RemoveAt( tempRandom );
@@ -151,7 +151,7 @@ public class ParentalControlWindow : MonoBehaviour {
 		tempRandom = UnityEngine.Random.Range( 0, answers.Count );
 		tempAnswer = Instantiate( Resources.Load( ParentalPrefabsLocation + answers[ tempRandom ] ), getAnswerVector(2), Quaternion.identity ) as GameObject;
 		curAnswers.Add( tempAnswer );
-		tempAnswer.transform.SetParent( canvas, false );
+		tempAnswer.transform.SetParent( panel, false );
 		tempAnswer.transform.localScale = new Vector3 (0.8f, 0.8f);
 	}
 
@@ -167,7 +167,7 @@ public class ParentalControlWindow : MonoBehaviour {
 	}
 
 	void ChangeParentAlpha(float tempFloat){
-		canvas.GetComponent<CanvasGroup>().alpha = tempFloat;
+		panel.GetComponent<CanvasGroup>().alpha = tempFloat;
 		// Eyes appear once the fade-in passes half alpha.
 		if (tempFloat > 0.5f) {
 			eyes.GetComponent<Renderer>().enabled = true;
@@ -193,7 +193,7 @@ public class ParentalControlWindow : MonoBehaviour {
 	}
 
 	public void FadeOutParentAlpha(float tempFloat){
-		canvas.GetComponent<CanvasGroup>().alpha = tempFloat;
+		panel.GetComponent<CanvasGroup>().alpha = tempFloat;
 		if (tempFloat < 0.5f) {
 			eyes.GetComponent<Renderer>().enabled = false;
 		}

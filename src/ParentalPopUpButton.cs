@@ -29,6 +29,6 @@ public class ParentalPopUpButton : TouchedObjects
 	/// </summary>
 	public override void StopTouchCall ()
 	{
-		lobby.ShowParentalParentalQuestion ();
+		lobby.ShowParentsZoneParentalQuestion ();
 	}
 }

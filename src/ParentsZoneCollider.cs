@@ -110,13 +110,13 @@ public class ParentsZoneCollider : TouchedObjects
 		if(isInParentsZone && !isTweening){
 			if(Camera.main.transform.position.y > 0.3f){
 				isTweening = true;
-				touchBehavior.ForceTheChickenOut();
+				touchBehavior.DropTheTouchedTransform();
 				isCameraMoving = false;
 				TouchStopped();
 				Poing(0f);
 			}else if(Camera.main.transform.position.y < (yThreshold - 0.3f)){
 				isTweening = true;
-				touchBehavior.ForceTheChickenOut();
+				touchBehavior.DropTheTouchedTransform();
 				isCameraMoving = false;
 				TouchStopped();
 				Poing(yThreshold);
@@ -149,7 +149,7 @@ public class ParentsZoneCollider : TouchedObjects
 			// While settings are open, any drag closes the gesture and hands control to
 			// Lobby.ShowSettings.
 			if(isSettingsEnabled){
-				touchBehavior.ForceTheChickenOut();
+				touchBehavior.DropTheTouchedTransform();
 				TouchStopped();
 				iTween.StopByName("SettingsTween");
 				lobby.ShowSettings();

@@ -9,7 +9,7 @@ public class PromoButton : Buttons
 	
 	private Lobby lobby;
 	
-	BoxCollider2D xButtonCollider;
+	BoxCollider2D promoButtonCollider;
 
 	private const string moreAppsString = "more_apps_GAF_sort_9";
 
@@ -19,7 +19,7 @@ public class PromoButton : Buttons
 	void Start ()
 	{
 		lobby = FindObjectOfType<Lobby> ();
-		xButtonCollider = gameObject .GetComponent<BoxCollider2D>();
+		promoButtonCollider = gameObject .GetComponent<BoxCollider2D>();
 		isYesTouch = true;
 
 		moreAppsGAF = GameObject.Find(moreAppsString).GetComponent<GAF.Core.GAFMovieClip>();
@@ -46,7 +46,7 @@ public class PromoButton : Buttons
 	{
 		base.buttonPushed ();
 		// Its collider turns off so the promo state cannot be entered twice.
-		xButtonCollider.enabled = false;
+		promoButtonCollider.enabled = false;
 
         lobby.SetSeaPuzzlePromo(true);
 

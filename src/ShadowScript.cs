@@ -74,7 +74,7 @@ public class ShadowScript : MonoBehaviour
 	/*
 	 *  Using the GAF baked clip component to update the clip 
 	 * */
-	public void UpDateGafClip(string clipName, GAFInternal.Core.GAFWrapMode mode )
+	public void UpdateGafClip(string clipName, GAFInternal.Core.GAFWrapMode mode )
 	{
 		// Does nothing if the baked clip component is missing.
 		if( shadowGafComponent )

@@ -177,9 +177,9 @@ public class SwitchSetHandleButton : TouchedObjects
 	/// <summary>
 	/// True starts the exit (deactivate after the animation); false cancels a pending exit.
 	/// </summary>
-	public void SetSwitchHandleActivate(bool tempIsActive)
+	public void SetSwitchHandleExiting(bool tempIsExiting)
 	{
-		isExiting = tempIsActive;
+		isExiting = tempIsExiting;
 	}
 
 	public void PlayForMachine(string initString)

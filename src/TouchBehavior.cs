@@ -11,7 +11,7 @@ public class TouchBehavior : MonoBehaviour
     private GameObject target;
 
     private GameManager game;
-    private Transform chicken;
+    private Transform touchedTransform;
     Vector3 offSet;
 
     LayerMask touchableLayers;
@@ -239,7 +239,7 @@ public class TouchBehavior : MonoBehaviour
             {
                 ray = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
                 // Only one touchable is held at a time; a new press while holding is ignored.
-                if (!chicken)
+                if (!touchedTransform)
                 {
                     hitTouch = Physics2D.Raycast(ray.origin, ray.direction, Mathf.Infinity, touchableLayers);
 
@@ -247,16 +247,16 @@ public class TouchBehavior : MonoBehaviour
                     {
                         if (hitTouch.transform)
                         {
-                            chicken = hitTouch.transform;
+                            touchedTransform = hitTouch.transform;
                             // Keeps the grab point. With the object at (2,1,0) and the ray origin
                             // at (1.5,1,-10), the offset is (0.5,0,10), so the object does not
                             // jump and keeps its z.
-                            offSet = chicken.position - ray.origin;
+                            offSet = touchedTransform.position - ray.origin;
                         }
                         else if (hitTouch.transform == null)
                         {
-                            chicken.GetComponent<TouchedObjects>().StopTouchCall();
-                            chicken = null;
+                            touchedTransform.GetComponent<TouchedObjects>().StopTouchCall();
+                            touchedTransform = null;
                         }
                     }
                 }
@@ -272,16 +272,16 @@ public class TouchBehavior : MonoBehaviour
             {
                 ray = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
             }
-            if ((Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) && chicken)
+            if ((Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) && touchedTransform)
             {
-                chicken.GetComponent<TouchedObjects>().StopTouchCall();
-                chicken = null;
+                touchedTransform.GetComponent<TouchedObjects>().StopTouchCall();
+                touchedTransform = null;
             }
 
             // Sent every frame while held, including the frame the grab began.
-            if (chicken)
+            if (touchedTransform)
             {
-                chicken.GetComponent<TouchedObjects>().TouchCall(new Vector3(ray.origin.x + (offSet.x), ray.origin.y + (offSet.y), ray.origin.z + (offSet.z)));
+                touchedTransform.GetComponent<TouchedObjects>().TouchCall(new Vector3(ray.origin.x + (offSet.x), ray.origin.y + (offSet.y), ray.origin.z + (offSet.z)));
             }
         }
     }
@@ -291,26 +291,26 @@ public class TouchBehavior : MonoBehaviour
         Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
         if (Input.GetMouseButtonDown(0))
         {
-            if (!chicken)
+            if (!touchedTransform)
             {
                 RaycastHit2D hit = Physics2D.Raycast(ray.origin, ray.direction, Mathf.Infinity, touchableLayers);
 
                 if (hit)
                 {
-                    chicken = hit.transform;
-                    offSet = chicken.position - ray.origin;
+                    touchedTransform = hit.transform;
+                    offSet = touchedTransform.position - ray.origin;
                 }
             }
         }
-        else if (Input.GetMouseButtonUp(0) && chicken)
+        else if (Input.GetMouseButtonUp(0) && touchedTransform)
         {
-            chicken.GetComponent<TouchedObjects>().StopTouchCall();
-            chicken = null;
+            touchedTransform.GetComponent<TouchedObjects>().StopTouchCall();
+            touchedTransform = null;
         }
 
-        if (chicken)
+        if (touchedTransform)
         {
-            chicken.GetComponent<TouchedObjects>().TouchCall(new Vector3(ray.origin.x + (offSet.x), ray.origin.y + (offSet.y), ray.origin.z + (offSet.z)));
+            touchedTransform.GetComponent<TouchedObjects>().TouchCall(new Vector3(ray.origin.x + (offSet.x), ray.origin.y + (offSet.y), ray.origin.z + (offSet.z)));
         }
     }
 
@@ -331,8 +331,8 @@ public class TouchBehavior : MonoBehaviour
     /// <summary>
     /// Drops the held object without calling StopTouchCall, so its TouchStopped does not run.
     /// </summary>
-    public void ForceTheChickenOut()
+    public void DropTheTouchedTransform()
     {
-        chicken = null;
+        touchedTransform = null;
     }
 }

@@ -114,7 +114,7 @@ public class XMLManager : MonoBehaviour {
         // Load the downloaded text into the document.
         doc.LoadXml(xmlFile.text);
 
-        PangolinXmlElement x;
+        PangolinXmlElement element;
 
         // Go through all the elements with the requested tag.
         XmlNodeList elemList = doc.GetElementsByTagName(elementTag);
@@ -122,14 +122,14 @@ public class XMLManager : MonoBehaviour {
         // the list empty.
         foreach (XmlNode node in elemList)
         {
-            x = new PangolinXmlElement();
+            element = new PangolinXmlElement();
             //Get the object type
-            x.name = node.Name;
+            element.name = node.Name;
 
             //get all the attributes of element
             foreach (XmlAttribute attrib in node.Attributes)
             {
-                x.attributes.Add(attrib.Name, attrib.Value);
+                element.attributes.Add(attrib.Name, attrib.Value);
             }
 
             //CHILD NODES
@@ -149,16 +149,16 @@ public class XMLManager : MonoBehaviour {
                 }
 
                 // A repeated child name keeps the last child of that name.
-                x.childNodes[child.Name] = childNode;
+                element.childNodes[child.Name] = childNode;
             }
-            xmlElements.Add(x);
+            xmlElements.Add(element);
         }
         isXmlRead = true;
-        foreach (PangolinXmlElement x_ in xmlElements)
+        foreach (PangolinXmlElement readElement in xmlElements)
         {
-            print(x_.name);
-            print(x_.attributes.Count);
-            print(x_.childNodes.Count);
+            print(readElement.name);
+            print(readElement.attributes.Count);
+            print(readElement.childNodes.Count);
         }
     }
 
@@ -169,7 +169,7 @@ public class XMLManager : MonoBehaviour {
     //takes within a base tag handler which is registered for that tag
 
     private string elementTag;
-    public void DownloadXmlFile(string xmlUrl, string elementTag, XMLBaseTagHandler baseTagElement)
+    public void DownloadXmlFile(string xmlUrl, string elementTag, XMLBaseTagHandler tagHandler)
     {
 
         // Replaced on each call, so only this download's tag handler stays registered.
@@ -182,7 +182,7 @@ public class XMLManager : MonoBehaviour {
         this.elementTag = elementTag;
         if (!xmlTagHandlerDict.ContainsKey(elementTag))
         {
-            RegisterTagHandler(elementTag, baseTagElement);
+            RegisterTagHandler(elementTag, tagHandler);
         }
 
     }
