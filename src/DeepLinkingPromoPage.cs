@@ -58,12 +58,12 @@ public class DeepLinkingPromoPage : Buttons, IPurchaser {
 
 	public void DisableCollider()
 	{
-		fullVerPromoPageCollider.enabled = false;;
+		fullVerPromoPageCollider.enabled = false;
 	}
 
 	public void EnableCollider()
 	{
-		fullVerPromoPageCollider.enabled = true;;
+		fullVerPromoPageCollider.enabled = true;
 	}
 
 	public void onPurchaseComplete(Unibill.PurchaseEvent item)

@@ -121,8 +121,7 @@ public class FullVerPromoPage : TouchedObjects
     /// </summary>
     private void UpdateGAFAlpha(float value)
     {
-        Color auxCor = new Color(1f, 1f, 1f, value);
-        bannerClip.settings.animationColorMultiplier = auxCor;
+        bannerClip.settings.animationColorMultiplier = new Color(1f, 1f, 1f, value);
         bannerClip.reload();
     }
 

@@ -8,7 +8,6 @@ using System.Net.NetworkInformation;
 
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using System.Collections.Generic ;
 
 
 public class GameManager : MonoBehaviour {

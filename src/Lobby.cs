@@ -60,13 +60,13 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
 
         iTween.MoveFrom(playButton, iTween.Hash("y", playButton.transform.position.y - 3, "time", 25, "easeType", "easeOutExpo"));
         iTween.ScaleFrom(playButton, iTween.Hash("x", 0.5, "y", 0.5, "time", 25, "easeType", "easeOutExpo"));
-        iTween.ValueTo(gameObject, iTween.Hash("from", (float)0.3, "to", (float)1, "time", (float)10,
+        iTween.ValueTo(gameObject, iTween.Hash("from", 0.3f, "to", 1f, "time", 10f,
                                                "easeType", "linear", "onupdate", "UpdatePlayButtonGAFAlpha"));
         // A zero-time fade makes the overlay transparent at once, and its completion then
         // deactivates it, so the lobby starts uncovered.
         iTween.FadeTo(blackBgForPromo, iTween.Hash("alpha", 0, "time", 0, "oncompletetarget", gameObject, 
                                                    "oncomplete", "DisableBlackBGForPromo"));
-        iTween.ValueTo(gameObject, iTween.Hash("from", (float)1, "to", (float)0, "time", (float)0,
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", 0f,
                                                "onupdate", "UpdateGAFAlpha"));
 
         isBanner = false;
@@ -258,7 +258,7 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
     public void DisableParentalPopUp()
     {
         iTween.FadeTo(blackBgForPromo, iTween.Hash("alpha", 0, "time", 0.2, "oncompletetarget", gameObject, "oncomplete", "DisableBlackBGForPromo"));
-        iTween.ValueTo(gameObject, iTween.Hash("from", (float)1, "to", (float)0, "time", (float)0.2,
+        iTween.ValueTo(gameObject, iTween.Hash("from", 1f, "to", 0f, "time", 0.2f,
                                                "onupdate", "UpdateGAFAlpha"));
         SetColliders(true);
     }
@@ -278,8 +278,6 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
 
     private void UpdateGAFAlpha(float tempAlpha)
     {
-        Color tempColor = new Color(1, 1, 1, tempAlpha);
-        
     }
 
     // Note that if the IAPManager isn't instantiated, it will be empty, so call lobbyholder, when initializing the lobby
@@ -602,10 +600,9 @@ public class LobbyHolder : MonoBehaviour {
             Destroy(moreAppsButton);
 
         // Initialize the child array
-        int arrayIndex = transform.childCount;
         // The array is sized from the child count at Start. Children added later are never toggled
         // by Activate or DeactivateTheLobby.
-        childArr = new GameObject[arrayIndex];
+        childArr = new GameObject[transform.childCount];
 
         int tempInt = 0;
         foreach (Transform item in transform)

@@ -281,7 +281,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         // The machine persists across scene loads. Re-entry goes through ActivatingTheMachine
         // rather than Start, so both must reset the same fields.
         DontDestroyOnLoad(this.gameObject);
-        TouchedObjects.SetMachineScript(GetComponent<Machine>());
+        TouchedObjects.SetMachineScript(this);
         // Input is blocked until the opening process ends and ChangeToNextState moves to
         // FIRST_CHOOSING.
         this._currMachineState = MachineStates.PROCESS_MODE_NO_TOUCH;
@@ -331,7 +331,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         // The camera starts at the zoomed-out size and y used by ZoomOutTheCamera, then tweens to
         // the zoomed-in values.
         machineCamera.orthographicSize = 4.656f;
-        this.machineCamera.gameObject.transform.position = new Vector3(this.machineCamera.gameObject.transform.position.x, -0.4f, this.machineCamera.gameObject.transform.position.z);
+        this.machineCamera.transform.position = new Vector3(this.machineCamera.transform.position.x, -0.4f, this.machineCamera.transform.position.z);
         this.ZoomInTheCamera();
 
         this.changeSetsHandle.SetActive(false);
@@ -1391,7 +1391,6 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         // Holds the old index because _currSetIndex is flipped below, and the old column must exit
         // while the new one enters. With two sets, 0 goes to 1 and 1 goes to 0.
         int tempindex = this._currSetIndex;
-        GAFBakedMovieClip temp = this.changeSetsHandle.GetComponent<GAFBakedMovieClip>();
         SwitchSetHandleButton switchSetScript = this.changeSetsHandle.GetComponent<SwitchSetHandleButton>();
 
         // Toggle the set index
@@ -1548,8 +1547,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         if (!this.fullVersionAdXButton.activeSelf)
         {
             this.fullVersionAdXButton.SetActive(true);
-            iTween.FadeTo(this.fullVersionAdXButton, iTween.Hash("alpha", 1, "time", (float)0));
-            iTween.ScaleFrom(this.fullVersionAdXButton, iTween.Hash("x", (float)0, "y", (float)0, "time", 1, "easeType", "easeOutElastic"));
+            iTween.FadeTo(this.fullVersionAdXButton, iTween.Hash("alpha", 1, "time", 0f));
+            iTween.ScaleFrom(this.fullVersionAdXButton, iTween.Hash("x", 0f, "y", 0f, "time", 1, "easeType", "easeOutElastic"));
         }
 	}
 
@@ -1583,8 +1582,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         if (!this.facebookAdXButton.activeSelf)
         {
             this.facebookAdXButton.SetActive(true);
-            iTween.FadeTo(this.facebookAdXButton, iTween.Hash("alpha", 1, "time", (float)0));
-            iTween.ScaleFrom(this.facebookAdXButton, iTween.Hash("x", (float)0, "y", (float)0, "time", 1, "easeType", "easeOutElastic"));
+            iTween.FadeTo(this.facebookAdXButton, iTween.Hash("alpha", 1, "time", 0f));
+            iTween.ScaleFrom(this.facebookAdXButton, iTween.Hash("x", 0f, "y", 0f, "time", 1, "easeType", "easeOutElastic"));
         }
     }
 
@@ -2218,9 +2217,9 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
 		iTween.Stop(this.rightDoor);
 		// This dereferences currAnimalObj, currInstrumentObj and currObj, so all three must be
 		// non-null at this point. The home button is only enabled after both items are in.
-		iTween.Stop(this.currAnimalObj.GetActiveItem().gameObject);
-		iTween.Stop(this.currInstrumentObj.GetActiveItem().gameObject);
-		iTween.Stop(this.currObj.GetActiveItem().gameObject);
+		iTween.Stop(this.currAnimalObj.GetActiveItem());
+		iTween.Stop(this.currInstrumentObj.GetActiveItem());
+		iTween.Stop(this.currObj.GetActiveItem());
 		
         // Stop all corutines from tweening the ActiveItems
 		this.StopAllCoroutines();
@@ -2574,10 +2573,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     /// </summary>
     private void UpdateGAFAlpha(float tempAlpha)
     {
-        Color tempColor = new Color(1, 1, 1, tempAlpha);
-        GAFBakedMovieClip tempGAF = currTempBanner;
-        tempGAF.settings.animationColorMultiplier = tempColor;
-        tempGAF.reload();
+        currTempBanner.settings.animationColorMultiplier = new Color(1, 1, 1, tempAlpha);
+        currTempBanner.reload();
     }
     
     private void CalcMixCombinations()

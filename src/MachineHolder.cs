@@ -14,12 +14,12 @@ public class MachineHolder : MonoBehaviour
         {
             if (canvasChild.gameObject.tag == "ScaledObject")
             {
-                canvasChild.transform.localScale = GameManager.instance.GetItemHorizontalScale();
+                canvasChild.localScale = GameManager.instance.GetItemHorizontalScale();
             }
 
             if (canvasChild.gameObject.tag == "ScaledItemSets")
             {
-                canvasChild.transform.localScale = canvasChild.transform.localScale * GameManager.instance.GetPercentageScalingItemSets();
+                canvasChild.localScale = canvasChild.localScale * GameManager.instance.GetPercentageScalingItemSets();
 
                 if (canvasChild.gameObject.layer == 10)
                 {
@@ -41,25 +41,25 @@ public class MachineHolder : MonoBehaviour
 
                 if (inCanvasChild.gameObject.tag == "ScaledObject")
                 {
-                    inCanvasChild.transform.localScale = GameManager.instance.GetItemHorizontalScale();
+                    inCanvasChild.localScale = GameManager.instance.GetItemHorizontalScale();
                 }
                 
                 if (inCanvasChild.gameObject.tag == "PercentagleScaledObject")
                 {
-                    inCanvasChild.transform.localScale = inCanvasChild.transform.localScale * GameManager.instance.GetPercentageScaling();
+                    inCanvasChild.localScale = inCanvasChild.localScale * GameManager.instance.GetPercentageScaling();
                 }
                 //side scaling in children
                 
                 if (inCanvasChild.gameObject.layer == 5 && inCanvasChild.gameObject.tag == "HomeButton")
                 {
-                    inCanvasChild.transform.localScale = inCanvasChild.transform.localScale * GameManager.instance.GetHomeButtonScaling();
+                    inCanvasChild.localScale = inCanvasChild.localScale * GameManager.instance.GetHomeButtonScaling();
 
                     inCanvasChild.localPosition = new Vector3(GameManager.instance.GetHomeButtonRectPos().x, GameManager.instance.GetHomeButtonRectPos().y, inCanvasChild.localPosition.z);
                 }
 
                 if(inCanvasChild.gameObject.tag == "ChangeSetPos")
                 {
-                    inCanvasChild.transform.localPosition = new Vector3(GameManager.instance.GetChangeSetHandleXPos(), inCanvasChild.localPosition.y, inCanvasChild.localPosition.z);
+                    inCanvasChild.localPosition = new Vector3(GameManager.instance.GetChangeSetHandleXPos(), inCanvasChild.localPosition.y, inCanvasChild.localPosition.z);
                 }
             }
         }
@@ -72,8 +72,7 @@ public class MachineHolder : MonoBehaviour
         machineScript = FindObjectOfType<Machine>();
         soundMan = SoundManager.instance;
         
-        int childCount = transform.childCount;
-        childArr = new GameObject[childCount];
+        childArr = new GameObject[transform.childCount];
         
         int i = 0;
         foreach (Transform child in transform)

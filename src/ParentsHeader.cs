@@ -12,8 +12,8 @@ public class ParentsHeader : MonoBehaviour
 	{
 		// Outside the "Machine" scene, Settings and Facebook move to x 3.9 and 3.1.
 		if(GameManager.instance.GetMachineScene() != "Machine"){
-			transform.FindChild("ParentsHeader_Settings").transform.localPosition = new Vector3(3.9f, transform.FindChild("ParentsHeader_Settings").transform.localPosition.y, transform.FindChild("ParentsHeader_Settings").transform.localPosition.z);
-			transform.FindChild("ParentsHeader_Facebook").transform.localPosition = new Vector3(3.1f, transform.FindChild("ParentsHeader_Facebook").transform.localPosition.y, transform.FindChild("ParentsHeader_Facebook").transform.localPosition.z);
+			transform.FindChild("ParentsHeader_Settings").localPosition = new Vector3(3.9f, transform.FindChild("ParentsHeader_Settings").localPosition.y, transform.FindChild("ParentsHeader_Settings").localPosition.z);
+			transform.FindChild("ParentsHeader_Facebook").localPosition = new Vector3(3.1f, transform.FindChild("ParentsHeader_Facebook").localPosition.y, transform.FindChild("ParentsHeader_Facebook").localPosition.z);
 		}
 	}
 	

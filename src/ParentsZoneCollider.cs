@@ -1,5 +1,4 @@
 using UnityEngine;
-using System.Collections.Generic;
 
 /// <summary>
 /// Touch area of the parents zone. Vertical drags scroll the main camera between y = 0 and
@@ -39,7 +38,6 @@ public class ParentsZoneCollider : TouchedObjects
 	
 	public bool isInParentsZone;
 
-    static Dictionary <string, int> eq;
 	// Use this for initialization
 	void Start ()
 	{
@@ -58,9 +56,9 @@ public class ParentsZoneCollider : TouchedObjects
 		
 		touchStartTime = 0;
 		
-		parentsHeader = GameObject.Find("ParentsHeader").gameObject;
-		settingsHolder = GameObject.Find("SettingsHolder").gameObject;
-		parentsZoneHolder = GameObject.Find("ParentsZoneHolder").gameObject;
+		parentsHeader = GameObject.Find("ParentsHeader");
+		settingsHolder = GameObject.Find("SettingsHolder");
+		parentsZoneHolder = GameObject.Find("ParentsZoneHolder");
 		
 		parentsHeaderScript = parentsHeader.GetComponent<ParentsHeader>();
 		settingsHeaderScript = settingsHolder.GetComponentInChildren<SettingsHeader>();
@@ -134,7 +132,7 @@ public class ParentsZoneCollider : TouchedObjects
 				touchStartTime = Time.time;
 				isTweening = false;
 				isCameraMoving = true;
-				lastCameraYPos = Camera.main.gameObject .transform.position.y;
+				lastCameraYPos = Camera.main.transform.position.y;
 				fingerStartPos = newPos;
 				iTween.StopByName("Poing");
 				iTween.StopByName("InRangePoing");
@@ -143,7 +141,7 @@ public class ParentsZoneCollider : TouchedObjects
 			if(!isTweening && !isSettingsEnabled){
 				// Camera y moves by the finger's y offset from where the drag began.
 				float difference = fingerStartPos.y - newPos.y;
-				Camera.main.transform.position = new Vector3(Camera.main.gameObject .transform.position.x, Camera.main.gameObject .transform.position.y + difference, Camera.main.gameObject .transform.position.z);
+				Camera.main.transform.position = new Vector3(Camera.main.transform.position.x, Camera.main.transform.position.y + difference, Camera.main.transform.position.z);
 			}
 			
 			// While settings are open, any drag closes the gesture and hands control to
@@ -265,12 +263,12 @@ public class ParentsZoneCollider : TouchedObjects
 	}
 	
 	private void EnableSettings(){
-		settingsHeaderScript.GetComponent<SettingsHeader>().EnableSettingsHeader();
+		settingsHeaderScript.EnableSettingsHeader();
 	}
 	
 	private void DisableSettings(){
 		isSettingsEnabled = false;
-		settingsHeaderScript.GetComponent<SettingsHeader>().DisableSettingsHeader();
+		settingsHeaderScript.DisableSettingsHeader();
 	}
 	
 }

@@ -45,7 +45,7 @@ public class ShadowScript : MonoBehaviour
 		transform.position = new Vector3(creaturPos.x, transform.position.y, transform.position.z );
 		
 		//update the size and alpha
-		float distance = Vector2.Distance((Vector2)creaturPos, (Vector2)transform.position);
+		float distance = Vector2.Distance(creaturPos, transform.position);
 		
 		if( distance < MAX_DISTANCE_FROM_SHADOW )
 		{
@@ -57,15 +57,13 @@ public class ShadowScript : MonoBehaviour
 			float newAlpha = MIN_ALPHA_VALUE + alphaRange * distanceRatio;
 			
 			transform.localScale = new Vector3(newSize, newSize, 1); 
-			Color colorZOT = new Color(1f, 1f, 1f, newAlpha );
-			shadowGafComponent.settings.animationColorMultiplier = colorZOT;
+			shadowGafComponent.settings.animationColorMultiplier = new Color(1f, 1f, 1f, newAlpha );
 			// The GAF clip needs a reload before the new colour multiplier shows.
 			shadowGafComponent.reload();
 		}
 		else{
 			// Beyond 3 units the shadow is fully transparent.
-			Color colorZOT = new Color(1f, 1f, 1f, 0f );
-			shadowGafComponent.settings.animationColorMultiplier = colorZOT;
+			shadowGafComponent.settings.animationColorMultiplier = new Color(1f, 1f, 1f, 0f );
 			shadowGafComponent.reload();
 		}
 		

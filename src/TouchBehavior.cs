@@ -237,7 +237,7 @@ public class TouchBehavior : MonoBehaviour
             //Touchable things
             if (Input.touches[0].phase == TouchPhase.Began)
             {
-                ray = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
+                ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
                 // Only one touchable is held at a time; a new press while holding is ignored.
                 if (!touchedTransform)
                 {
@@ -265,12 +265,12 @@ public class TouchBehavior : MonoBehaviour
             if (Input.touches[0].phase == TouchPhase.Moved)
 
             {
-                ray = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
+                ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
             }
 
             if (Input.touches[0].phase == TouchPhase.Stationary)
             {
-                ray = Camera.main.ScreenPointToRay((Vector3)Input.touches[0].position);
+                ray = Camera.main.ScreenPointToRay(Input.touches[0].position);
             }
             if ((Input.touches[0].phase == TouchPhase.Ended || Input.touches[0].phase == TouchPhase.Canceled) && touchedTransform)
             {
