@@ -358,7 +358,7 @@ public class CreatureBehavior : TouchedObjects {
 		gestureDirection = -1;
 		// Near the left edge (x below -2) the left swipe jumps right instead, keeping the creature
 		// on screen.
-		if(transform.position.x < -2)
+		if(transform.position.x < GameParameters.CREATURE_LEFT_X_MAX_SCREEN_VALUE)
 		{
 			gestureDirection = 1;
 		}
@@ -384,7 +384,7 @@ public class CreatureBehavior : TouchedObjects {
 
 		gestureDirection = 1;
 		// Near the right edge (x above 2) the right swipe jumps left instead.
-		if(transform.position.x > 2)
+		if(transform.position.x > GameParameters.CREATURE_RIGHT_X_MAX_SCREEN_VALUE)
 		{
 			gestureDirection = -1;
 		}
@@ -468,11 +468,11 @@ public class CreatureBehavior : TouchedObjects {
 					gestureDirection = 1;
 				}
 
-				if(transform.position.x > 2)
+				if(transform.position.x > GameParameters.CREATURE_RIGHT_X_MAX_SCREEN_VALUE)
 				{
 					gestureDirection = -1;
 				}
-				else if(transform.position.x < -2)
+				else if(transform.position.x < GameParameters.CREATURE_LEFT_X_MAX_SCREEN_VALUE)
 				{
 					gestureDirection = 1;
 				}
@@ -496,13 +496,13 @@ public class CreatureBehavior : TouchedObjects {
 		
 		RandomJumpFromMachine();
 		
-		iTween.ScaleTo(gameObject, iTween.Hash("x", creatureOutSize, "y" , creatureOutSize, "time", 0.7f, "easeType", "linear"));
+		iTween.ScaleTo(gameObject, iTween.Hash("x", creatureOutSize, "y" , creatureOutSize, "time", GameParameters.CREATURE_SCALE_TWEEN_TIME, "easeType", "linear"));
 
-		StartCoroutine(EnableShadow(0.5f));
+		StartCoroutine(EnableShadow(GameParameters.CREATURE_SHADOW_APPEAR_TIME));
 
 		// Moves the creature's sprites to layer 25 so it draws in front of the machine while
 		// outside.
-		creatureGAF.settings.spriteLayerValue = 25;
+		creatureGAF.settings.spriteLayerValue = GameParameters.CREATURE_OUT_GAF_LAYER_VALUE;
 		creatureGAF.reload();
 
 		jumpedFromMachine = true;
@@ -522,13 +522,13 @@ public class CreatureBehavior : TouchedObjects {
 
 		// When scaling finishes, the creature drops back to sprite layer 11 to draw behind the
 		// machine again.
-		iTween.ScaleTo(gameObject, iTween.Hash("x", creatureInSize, "y" , creatureInSize, "easeType", "linear", "time", 1f, "oncomplete", "ChangeCreatureGAFLayerWhenReturningToMachine"));
+		iTween.ScaleTo(gameObject, iTween.Hash("x", creatureInSize, "y" , creatureInSize, "easeType", "linear", "time", GameParameters.CREATURE_ANIMATE_IN_TIME, "oncomplete", "ChangeCreatureGAFLayerWhenReturningToMachine"));
 		
-		iTween.ValueTo(gameObject, iTween.Hash("from", transform.position.x, "to", machineScript.backDoor.transform.position.x, "easeType", "linear", "time", 1f, "onupdate", "UpdateCreatureXPos"));
+		iTween.ValueTo(gameObject, iTween.Hash("from", transform.position.x, "to", machineScript.backDoor.transform.position.x, "easeType", "linear", "time", GameParameters.CREATURE_ANIMATE_IN_TIME, "onupdate", "UpdateCreatureXPos"));
 
 		// The shadow is destroyed after 0.6 seconds, so _shadowScript becomes null and the checks
 		// in Update skip it from then on.
-		StartCoroutine(DisableShadowAndEnableMachineCollider(0.6f));
+		StartCoroutine(DisableShadowAndEnableMachineCollider(GameParameters.CREATURE_SHADOW_DISAPPEAR_TIME));
 		
 		soundMan.MuteCreatureSoundForReturningToMachine(true);
 
@@ -568,12 +568,12 @@ public class CreatureBehavior : TouchedObjects {
 		creatureGAF.setSequence("spin", true);
 
 		// Rotates 40 degrees over 6 seconds; the name lets the tween be found and stopped later.
-		iTween.RotateBy(gameObject, iTween.Hash("amount", new Vector3(0f, 0f, 40f), "time", 6f, "easeType", iTween.EaseType.linear, "name", "CreatureSpinAnimation"));
+		iTween.RotateBy(gameObject, iTween.Hash("amount", new Vector3(0f, 0f, GameParameters.CREATURE_SPIN_Z_AMOUNT), "time", GameParameters.CREATURE_SPIN_TIME, "easeType", iTween.EaseType.linear, "name", "CreatureSpinAnimation"));
 	}
 
 	void ChangeCreatureGAFLayerWhenReturningToMachine()
 	{
-		creatureGAF.settings.spriteLayerValue = 11;
+		creatureGAF.settings.spriteLayerValue = GameParameters.CREATURE_IN_GAF_LAYER_VALUE;
 		creatureGAF.reload();
 	}
 

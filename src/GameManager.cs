@@ -1026,8 +1026,7 @@ public class GameManager : MonoBehaviour {
 				GameManager.canvasScaler = new Vector2(1280 , 800);//1,280-800
 				break;
 			default:
-				// The default equals the OPTIMAL_WIDTH x OPTIMAL_HEIGHT reference.
-				GameManager.canvasScaler = new Vector2(1024 , 768);
+				GameManager.canvasScaler = new Vector2(OPTIMAL_WIDTH, OPTIMAL_HEIGHT);
 				break;
 		}
 		return canvasScaler;

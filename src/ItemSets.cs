@@ -106,21 +106,21 @@ public class ItemSets : MonoBehaviour {
         // The active item is offset from its stored starting local position. Shadow, lock and
         // facebook objects are offset from where they are now, so calling this twice pushes those
         // three 12 units out.
-        UtilityFunctions.AddActiveItemLocalPos(activeItem, obj.activeItemStartingLocalPos, tempX * 6.0f, 0, 0);
+        UtilityFunctions.AddActiveItemLocalPos(activeItem, obj.activeItemStartingLocalPos, tempX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS, 0, 0);
         // The sorting layer value must be set before reload() for the clip to use it.
         gafActiveItem.settings.spriteLayerValue = 11;
         gafActiveItem.reload();
         if (shadowItem)
         {
-            UtilityFunctions.AddGameObjectGlobalPos(shadowItem, tempX * 6.0f, 0, 0);
+            UtilityFunctions.AddGameObjectGlobalPos(shadowItem, tempX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS, 0, 0);
         }
         if (lockItem)
         {
-            UtilityFunctions.AddGameObjectGlobalPos(lockItem, tempX * 6.0f, 0, 0);
+            UtilityFunctions.AddGameObjectGlobalPos(lockItem, tempX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS, 0, 0);
         }
         if (facebookItem)
         {
-            UtilityFunctions.AddGameObjectGlobalPos(facebookItem, tempX * 6.0f, 0, 0);
+            UtilityFunctions.AddGameObjectGlobalPos(facebookItem, tempX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS, 0, 0);
         }
     }
 
@@ -192,17 +192,17 @@ public class ItemSets : MonoBehaviour {
                 }
                 if (lockObj)
                 {
-                    lockTargetX = lockObj.transform.position.x + tempScaleX * 6;
+                    lockTargetX = lockObj.transform.position.x + tempScaleX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS;
                 }
                 if (shadowObj)
                 {
-                    shadowTargetX = shadowObj.transform.position.x + tempScaleX * 6;
+                    shadowTargetX = shadowObj.transform.position.x + tempScaleX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS;
                 }
                 if (fbObj)
                 {
-                    fbTargetX = fbObj.transform.position.x + tempScaleX * 6;
+                    fbTargetX = fbObj.transform.position.x + tempScaleX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS;
                 }
-                activeTargetX = activeObj.transform.position.x + tempScaleX * 6;
+                activeTargetX = activeObj.transform.position.x + tempScaleX * GameParameters.X_ADDITIONAL_POS_FOR_ITEM_SETS;
                 // Stops any tween running on the active item before its exit move, so the exit is
                 // not overridden.
                 iTween.Stop(activeObj);

@@ -331,7 +331,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         // The camera starts at the zoomed-out size and y used by ZoomOutTheCamera, then tweens to
         // the zoomed-in values.
         machineCamera.orthographicSize = 4.656f;
-        this.machineCamera.transform.position = new Vector3(this.machineCamera.transform.position.x, -0.4f, this.machineCamera.transform.position.z);
+        this.machineCamera.transform.position = new Vector3(this.machineCamera.transform.position.x, GameParameters.ZOOM_OUT_Y_VALUE, this.machineCamera.transform.position.z);
         this.ZoomInTheCamera();
 
         this.changeSetsHandle.SetActive(false);
@@ -937,13 +937,13 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         {
             this.RunTheProcesses(this.RightItemEntersTheMachineNormalMode);
             iTween.MoveTo(this.currObj.GetActiveItem(), iTween.Hash("x", this.backDoor.transform.position.x + GameParameters.GetGameParameters().GetItem(currObj.GetActiveItem().name).xPosInMachine,
-                "y", this.backDoor.transform.position.y + GameParameters.GetGameParameters().GetItem(currObj.GetActiveItem().name).yPosInMachine, "time", 1.2f, "easeType", "easeOutElastic"));
+                "y", this.backDoor.transform.position.y + GameParameters.GetGameParameters().GetItem(currObj.GetActiveItem().name).yPosInMachine, "time", GameParameters.TIME_FOR_INSERT_THE_ITEM_TO_THE_MACHINE, "easeType", "easeOutElastic"));
         }
         if (!this.currObj.isAnimal)
         {
             this.RunTheProcesses(this.LeftItemEntersTheMachineNormalMode);
             iTween.MoveTo(this.currObj.GetActiveItem(), iTween.Hash("x", this.backDoor.transform.position.x + GameParameters.GetGameParameters().GetItem(currObj.GetActiveItem().name).xPosInMachine,
-                "y", this.backDoor.transform.position.y + GameParameters.GetGameParameters().GetItem(currObj.GetActiveItem().name).yPosInMachine, "time", 1.2f, "easeType", "easeOutElastic"));
+                "y", this.backDoor.transform.position.y + GameParameters.GetGameParameters().GetItem(currObj.GetActiveItem().name).yPosInMachine, "time", GameParameters.TIME_FOR_INSERT_THE_ITEM_TO_THE_MACHINE, "easeType", "easeOutElastic"));
         }
 
         // currLockedItem and currFacebookItem are cleared in SetItemsLayerAfterReturningToPlace
@@ -1186,18 +1186,18 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     {
         //Zoom out camera
         iTween.ValueTo(this.gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", 4.656f,
-                                                                            "time", 2.5f, "onupdate", "ZoomOutIn", "easeType", "easeOutSine"));
+                                                                            "time", GameParameters.ZOOM_OUT_TIME, "onupdate", "ZoomOutIn", "easeType", "easeOutSine"));
         
         //Move Y of camera to start position
-        iTween.MoveTo(this.machineCamera.gameObject, iTween.Hash("y", (float)-0.4, "time", 2.5,  "easeType", "easeOutSine"));
+        iTween.MoveTo(this.machineCamera.gameObject, iTween.Hash("y", GameParameters.ZOOM_OUT_Y_VALUE, "time", GameParameters.ZOOM_OUT_TIME,  "easeType", "easeOutSine"));
 	}
 		
 	private void OpenTheDoors()
     {
         // The doors open to fixed world x positions but close to their stored local x.
         // CloseTheDoors and ActivatingTheMachine depend on the local positions saved in Start.
-        iTween.MoveTo(this.leftDoor, iTween.Hash("x", -4.46, "time", 1.5, "easeType", "linear"));
-        iTween.MoveTo(this.rightDoor, iTween.Hash("x", 1.76, "time", 1.5, "easeType", "linear"));
+        iTween.MoveTo(this.leftDoor, iTween.Hash("x", GameParameters.LEFT_DOOR_OPENING_X_POS, "time", GameParameters.TIME_TO_OPEN_DOORS, "easeType", "linear"));
+        iTween.MoveTo(this.rightDoor, iTween.Hash("x", GameParameters.RIGHT_DOOR_OPENING_X_POS, "time", GameParameters.TIME_TO_OPEN_DOORS, "easeType", "linear"));
         soundMan.PlaySound(SoundManager.AudioClipsNames.openTheDoorsSound, 1);
 	}
 		
@@ -1272,8 +1272,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
 
 	private void CloseTheDoors()
     {
-        iTween.MoveTo(this.leftDoor, iTween.Hash("x", this._leftDoorStartingLocalPos.x, "time", 0.8, "easeType", "linear", "islocal", true));
-		iTween.MoveTo(this.rightDoor, iTween.Hash("x", this._rightDoorStartingLocalPos.x, "time", 0.8, "easeType", "linear", "islocal", true));
+        iTween.MoveTo(this.leftDoor, iTween.Hash("x", this._leftDoorStartingLocalPos.x, "time", GameParameters.TIME_TO_CLOSE_DOORS, "easeType", "linear", "islocal", true));
+		iTween.MoveTo(this.rightDoor, iTween.Hash("x", this._rightDoorStartingLocalPos.x, "time", GameParameters.TIME_TO_CLOSE_DOORS, "easeType", "linear", "islocal", true));
         soundMan.PlaySound(SoundManager.AudioClipsNames.closeTheDoorsSound, 1);
     }
 
@@ -1300,11 +1300,11 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
 	private void ZoomInTheCamera()
     {
         //Zoom back out to normal
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", 3.88,
-                                                                            "time", 2, "onupdate", "ZoomOutIn", "easeType", "easeOutSine"));
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", GameParameters.INIT_CAMERA_SIZE,
+                                                                            "time", GameParameters.ZOOM_IN_TIME, "onupdate", "ZoomOutIn", "easeType", "easeOutSine"));
 
         //Move Y of camera back to normal
-        iTween.MoveTo(this.machineCamera.gameObject, iTween.Hash("y", (float)0.1375, "time", 2, "easeType", "easeOutSine"));
+        iTween.MoveTo(this.machineCamera.gameObject, iTween.Hash("y", GameParameters.ZOOM_IN_Y_VALUE, "time", GameParameters.ZOOM_IN_TIME, "easeType", "easeOutSine"));
 	}
 
 	private void SpinTheCreature()
@@ -1607,9 +1607,9 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     {
         // The for-in-app zoom tightens to 3.5 and raises the camera to frame the locked creature.
         // When it completes, ChangeBannerLayer makes the banners touchable again.
-        iTween.ValueTo(this.gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", 3.5f,
+        iTween.ValueTo(this.gameObject, iTween.Hash("from", Camera.main.orthographicSize, "to", GameParameters.IN_APP_CAMERA_SIZE,
                                                                             "time", 2, "onupdate", "ZoomOutIn", "easeType", "linear", "oncomplete", "ChangeBannerLayer"));
-        iTween.MoveTo(this.machineCamera.gameObject, iTween.Hash("y", (float)1.13, "time", 2, "easeType", "easeInSine", "islocal", true));
+        iTween.MoveTo(this.machineCamera.gameObject, iTween.Hash("y", GameParameters.IN_APP_CAMERA_Y_VALUE, "time", 2, "easeType", "easeInSine", "islocal", true));
     }
 
     private void SetBannersUntouchable()
@@ -2092,8 +2092,8 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         StartInnerGearsRotation();
 
         // Initting the camera
-        this.machineCamera.orthographicSize = 3.88f;
-        this.machineCamera.transform.position = new Vector3(this.machineCamera.transform.position.x, (float)0.1375, this.machineCamera.transform.position.z);
+        this.machineCamera.orthographicSize = GameParameters.INIT_CAMERA_SIZE;
+        this.machineCamera.transform.position = new Vector3(this.machineCamera.transform.position.x, GameParameters.ZOOM_IN_Y_VALUE, this.machineCamera.transform.position.z);
 
         // Initting the mix counters
         globalCombinationsCounterStr = PlayerPrefs.GetInt("combinationsCounter").ToString();

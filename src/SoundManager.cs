@@ -67,13 +67,12 @@ public class SoundManager : MonoBehaviour
 
 
 	/// <summary>
-	/// Writes slot 0, which is also the slot of activeItemChoosingSound, so that clip is replaced
-	/// by the item sound.
+	/// Writes the slot of activeItemChoosingSound, so that clip is replaced by the item sound.
 	/// </summary>
 	public void LoadItemSound(string itemName)
 	{
 
-		clipArr[0] = Resources.Load("Sounds/Creatures/Symbols/"+itemName) as AudioClip;
+		clipArr[(int)AudioClipsNames.activeItemChoosingSound] = Resources.Load("Sounds/Creatures/Symbols/"+itemName) as AudioClip;
 	}
 
 	/// <summary>
