@@ -250,8 +250,7 @@ public class Lobby : MonoBehaviour, IPurchaser, IParents {
 
     public void ShowParentalQuestion()
     {
-        // The argument 50 and the null passed to Show keep their meaning inside
-        // ParentalControlManager.
+        // 50 is the sorting layer; with no canvas given, ParentalControlManager makes its own.
         ParentalControlManager.instance.Show(this, transform.parent.gameObject, null, GameObject.Find("Lobby Camera").GetComponent<Camera>(), 50, GameManager.instance.GetCanvasScaler());
     }
 
@@ -386,8 +385,8 @@ public class LobbyBlackBGExit : Buttons {
     private void Start()
     {
         lobby = FindObjectOfType<Lobby>();
-        // isYesTouch presumably lets the Buttons base class accept touches on this object. It is
-        // set here before any press.
+        // isYesTouch lets this object take touches even while the machine is in
+        // PROCESS_MODE_NO_TOUCH. It is set here before any press.
         isYesTouch = true;
     }
 

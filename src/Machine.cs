@@ -2471,7 +2471,7 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
         }
     }
 
-    // FACEBOOK SEQUENCE ------ SECTION 1: Login process
+    // FACEBOOK SEQUENCE ------ Login process
     private void FacebookLogin(bool isSuccess)
     {
         // Only failure is handled here. On failure the saved state is restored.
