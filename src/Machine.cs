@@ -2143,10 +2143,10 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     private void DisableFullVersionAd()
     {
         iTween.ScaleTo(this.fullVersionAdXButton, iTween.Hash("x", 1f, "y", 1f, "time", 0f));
-        DisableFullVerAd2();
+        HideFullVersionAd();
     }
 
-    private void DisableFullVerAd2()
+    private void HideFullVersionAd()
     {
         this.fullVersionAdXButton.SetActive(false);
         this.fullVersionAd.SetActive(false);
@@ -2155,10 +2155,10 @@ public class Machine : MonoBehaviour, IPurchaser, IParents {
     private void DisableFacebookAd()
     {
         iTween.ScaleTo(this.facebookAdXButton, iTween.Hash("x", 1f, "y", 1f, "time", 0f));
-        DisableFacebookAd2();
+        HideFacebookAd();
     }
 
-    private void DisableFacebookAd2()
+    private void HideFacebookAd()
     {
         this.facebookAdXButton.SetActive(false);
         this.facebookAd.SetActive(false);
